@@ -1,0 +1,24 @@
+public enum CampaignLengthCategories
+{
+    CAMPAIGNLENGTH_SHORT,
+    CAMPAIGNLENGTH_MEDIUM,
+    CAMPAIGNLENGTH_LONG,
+    CAMPAIGNLENGTH_EPIC,
+    CAMPAIGNLENGTH_CATEGORIES,
+
+    INVALID_CAMPAIGN_LENGTH = int.MaxValue
+}
+
+public enum CampaignLengthValues
+{
+	CAMPAIGNLENGTHVALUE_SHORT = 21,
+	CAMPAIGNLENGTHVALUE_MEDIUM = 26,
+	CAMPAIGNLENGTHVALUE_LONG = 41,
+	CAMPAIGNLENGTHVALUE_EPIC = 52,
+	/// <summary>
+	/// This is 53, one past the epic length of 52, not the four-length count.
+	/// </summary>
+	CAMPAIGNLENGTHVALUE_CATEGORIES = 53,
+
+	INVALID_CAMPAIGN_LENGTH_VALUE = int.MaxValue
+};

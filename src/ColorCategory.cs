@@ -1,0 +1,12 @@
+public enum ColorCategory
+{
+    Blue,
+    Green,
+    Red,
+    Yellow,
+    Purple,
+    /// <summary>
+    /// Count of colors, 5; new colors must be added above it.
+    /// </summary>
+    Count
+};

@@ -1,0 +1,13 @@
+/// <summary>
+/// Seven stances numbered 0 to 6, with ISSUESTANCE_DONT_CARE at 3 as the midpoint.
+/// </summary>
+public enum IssueStances
+{
+    ISSUESTANCE_SUPER_STRONGLY_OPPOSE,
+    ISSUESTANCE_STRONGLY_OPPOSE,
+    ISSUESTANCE_OPPOSE,
+    ISSUESTANCE_DONT_CARE,
+    ISSUESTANCE_SUPPORT,
+    ISSUESTANCE_STRONGLY_SUPPORT,
+    ISSUESTANCE_SUPER_STRONGLY_SUPPORT,
+};

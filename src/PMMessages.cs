@@ -1,0 +1,37 @@
+public enum PMMessages
+{
+    /// <summary>
+    /// Values start at 500, clear of the 0 to 255 range of MultiplayerMsgIDs.
+    /// </summary>
+    PM_MSG_START = 500,
+    PM_MSG_GAMEMSG = PM_MSG_START,
+    PM_MSG_ADD_PLAYER,
+    PM_MSG_ACTIVE_STATE_CHANGE,
+    PM_MSG_ACTIVE_ICON_CHANGE,
+    PM_MSG_MOVE_DEST,
+    PM_MSG_SESSION_FOUND,
+    PM_MSG_SESSION_CLEAR,
+    PM_MSG_MB_OK,
+    PM_MSG_MB_CANCEL,
+    PM_MSG_MOVE_COMPLETE,
+    PM_MSG_ASK_INTERVIEW,
+    PM_MSG_REMOVE_PLAYER,
+    PM_MSG_PORTRAIT_SELECTED,
+    PM_MSG_OVERWRITE_CANDIDATE,
+    PM_MSG_NOOVERWRITE_CANDIDATE,
+    PM_MSG_DELETE_CANDIDATE,
+    PM_MSG_NODELETE_CANDIDATE,
+    PM_MSG_NEW_CANDIDATE,
+    PM_MSG_EDIT_CANDIDATE,
+    PM_MSG_SELECT_CANDIDATE,
+    PM_MSG_UPDATE_CORE_STATS,
+    PM_MSG_OPTION_CHANGED,
+    PM_MSG_RESET_CAMPAIGN_PROGRESS,
+    PM_MSG_NORESET_CAMPAIGN_PROGRESS,
+    PM_MSG_RETIRE_GAME,
+    PM_MSG_END,
+    /// <summary>
+    /// Equals 525, one past the last message, not a count; minus PM_MSG_START gives 25.
+    /// </summary>
+    NUM_PM_MSG = PM_MSG_END
+}

@@ -1,0 +1,60 @@
+public enum SoundFxType
+{
+    /// <summary>
+    /// Values follow declaration order from 0; add new cues at the end so existing cues keep their
+    /// numbers.
+    /// </summary>
+    Airplane,
+    AudienceAngry,
+    AudienceHappy,
+    AudienceNeutral,
+    Boing,
+    Camera,
+    Click_Seq,
+    Construction,
+    CrowdBoo,
+    CrowdCheer,
+    CymbalCrash,
+    CymbalHit,
+    CymbalLit,
+    Error,
+    Fundraiser,
+    GutiarChime,
+    Button_Ok,
+    Button_Back,
+    Gong,
+    IncomingChatMsg_Hi,
+    IncomingChatMsg_Lo,
+    Button_Click,
+    NegativePoints,
+    Newspaper,
+    /// <summary>
+    /// These fourteen operative cues do not follow PA_TYPE order, so no offset maps between them.
+    /// </summary>
+    Operative_Bad,
+    Operative_Cheerleader,
+    Operative_Definer,
+    Operative_Generic,
+    Operative_Heckler,
+    Operative_Hollywoodstar,
+    Operative_Intimidator,
+    Operative_JadedConsultant,
+    Operative_Kook,
+    Operative_MediaDarling,
+    Operative_MoneyMan,
+    Operative_SmearMerchant,
+    Operative_Storyteller,
+    Operative_Webmaster,
+    PostitivePoints,
+    UpgradeHQ,
+    Select_PlayerCandidate,
+    Select_OpponentCandidate,
+    Select_PlayerRunningMate,
+    Select_OpponentRunningMate,
+    Select_HQ,
+    Select_Activist,
+    Select_Ad,
+    Select_Interview,
+    Select_TownHall,
+    Ideology_Purchased
+}
