@@ -1,6 +1,5 @@
 using System;
 using Com. titan.battle;
-using Com.titan.support;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
+using ObjectTypeID = PIECE_TYPE;
+using HqType = HQTYPES;
 
 public class CPMGamePieceManager : MonoBehaviour
 {

@@ -804,7 +804,7 @@ public class CPlayerInfo
 	}
 
 	public float GetIssueStance(string strIssueName,
-								int ulState)
+								int ulState = int.MaxValue)
 	{
 		string strIssueTag = strIssueName;
 

@@ -1,3 +1,6 @@
+// The node colours of the ideology tree live in Ideology, as Ideology.ColorCategory.
+public partial class Ideology
+{
 public enum ColorCategory
 {
     Blue,
@@ -10,3 +13,4 @@ public enum ColorCategory
     /// </summary>
     Count
 };
+}

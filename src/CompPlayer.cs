@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Random = UnityEngine.Random;
+using NET_MESSAGE_TYPES = GAMEMSG;
 
 /// <summary>
 /// Computer opponent. It plays one full turn per game week, then waits for the week counter to
@@ -1076,7 +1077,7 @@ public class CompPlayer : MonoBehaviour {
 
         InterviewEvent interviewEvent = World.g_World.GetInterviewEvent(playerInfo.GetID(), stateID);
         if(interviewEvent != null){
-            bool bShow = interviewEvent.GetShowTag();
+            string bShow = interviewEvent.GetShowTag();
             string strIssue = interviewEvent.GetIssueTag();
             CPlayerInfo playerTarget = World.g_World.GetPlayer(interviewEvent.GetTargetPlayer());
             

@@ -10,6 +10,10 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using GameMsgTypes = GAMEMSG;
+using ExtendedMsgTypes = GAMEMSG;
+using PollVotingGroup = PartyCategories;
+using GameSpeed = GameSpeedValues;
 
 
 public class Game : MonoBehaviour
@@ -449,6 +453,14 @@ public class Game : MonoBehaviour
 
 	#region Game Control
 
+	/// <summary>
+	/// Modes for SetGameMode: 0, the default, is a game on this machine; a multiplayer guest sets 2.
+	/// </summary>
+	public enum MODE
+	{
+		MULTIPLAYER_HOST = 1
+	}
+
 	public void SetGameMode(int modeIn)
 	{
 		m_ulGameMode = modeIn;
@@ -745,7 +757,7 @@ public class Game : MonoBehaviour
 		return true;
 	}
 
-	public bool SubmitInterviewResponse(string strResponse, int iPlayer, int iState)
+	public bool SubmitInterviewResponse(string strResponse, int iPlayer, int iState = int.MaxValue)
 	{
 		var responseMsg = new GAMEMSG_INTERVIEWRESPONSEDATA();
 		responseMsg.iType = (int)GameMsgTypes.GAMEMSG_INTERVIEWRESPONSE;

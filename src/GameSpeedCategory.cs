@@ -20,4 +20,8 @@ public enum GameSpeedValues
 	GAMESPEED_GOPHER = 60,
 	GAMESPEED_RABBIT = 45,
 	GAMESPEED_CHEETAH = 30,
+	/// <summary>
+	/// A speed of 0 means weeks only advance when asked.
+	/// </summary>
+	NO_PROGRESSION = GAMESPEED_SNAIL,
 }

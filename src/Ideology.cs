@@ -12,7 +12,7 @@ using UnityEngine;
 /// organization screen.
 /// </summary>
 [Serializable]
-public class Ideology
+public partial class Ideology
 {
     ////////
 	// Xml Elements

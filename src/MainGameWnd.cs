@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System.IO.IsolatedStorage;
 using System.Collections.Generic;
 using System.Text; // Need this for StringBuilder
+using PARTY = PartyCategories;
 
 /// <summary>
 /// Main in-game HUD; one instance is registered in g_MainGameWnd by Start, and the static helpers

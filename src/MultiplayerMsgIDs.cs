@@ -17,5 +17,9 @@ public enum MultiplayerMsgIDs
     MP_MSG_PLAYER_QUIT,
     MP_MSG_TACHYON_ID,
     MP_MSG_START_GAME_SPECIFIC,
+    /// <summary>
+    /// First id of a game message: ids from here on are passed to Game.OnGameMessage.
+    /// </summary>
+    MP_MSG_ATTACK_AD,
     MP_MSG_CUSTOM_MSG = 255
 }

@@ -41,7 +41,8 @@ public class Achievements
         /// Marks the count of achievements and is not itself an achievement; GetAchievementName
         /// returns an empty string for it.
         /// </summary>
-        EnumSize
+        EnumSize,
+        NUM_ACHIEVEMENTS = EnumSize
     };
 
     /// <summary>

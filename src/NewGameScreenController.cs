@@ -163,7 +163,7 @@ public class NewGameScreenController : MonoBehaviour
             LookAtCamera.g_CamOverride = m_camera;
             // Any party other than PARTY_LEFT is treated as PARTY_RIGHT, so running-mate mode
             // always lists one of these two parties.
-            m_selectedParty = (World.g_World.GetCurrentPlayer().GetPoliticalParty() == PartyCategories.PARTY_LEFT) ? PartyCategories.PARTY_LEFT : PartyCategories.PARTY_RIGHT;
+            m_selectedParty = (World.g_World.GetCurrentPlayer().GetPoliticalParty() == (int)PartyCategories.PARTY_LEFT) ? PartyCategories.PARTY_LEFT : PartyCategories.PARTY_RIGHT;
             SetSelectionMode(SelectionMode.RunningMate);
 
             foreach (GameObject light in m_dirLights)

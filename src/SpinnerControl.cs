@@ -34,7 +34,7 @@ public class SpinnerControl : MonoBehaviour
 		CanChange = null;
 	}
 
-	public void SetOptions(string[] options, int startingValue, bool triggerCallback = true)
+	public void SetOptions(string[] options, int startingValue = 0, bool triggerCallback = true)
 	{
 		m_options = options;
 		SetValue(startingValue, triggerCallback);

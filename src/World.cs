@@ -3,6 +3,9 @@ using UnityEngine;
 using System;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
+using Assets.Code;
+using PLAYERTYPES = PlayerTypes;
+using PoliticalActivists = PA_TYPE;
 
 /// <summary>
 /// Scene-persistent singleton that owns the match state: players, turn and week counters, bought
@@ -2898,7 +2901,7 @@ public class World : MonoBehaviour
         eventToApply.DestroyIcon();
     }
 
-    public void ApplyResponse(Response response, Int32 playerID, Int32 stateID)
+    public void ApplyResponse(Response response, Int32 playerID, Int32 stateID = Int32.MaxValue)
     {
         CPlayerInfo pPlayer = g_World.GetPlayer(playerID);
         CState pState = null;
