@@ -4,7 +4,7 @@
 //   click Component.method [args]   calls a public method on the active instance of that component (a button press)
 //   key KeyCode[+KeyCode...]        holds those keys down together for one frame
 //   wait N                          runs N frames
-//   until Component                 runs frames until one is active
+//   until Component                 runs frames until one is active, then one more (its Start has run)
 //   screen                          prints the texts of the active UI, object by object
 //   quit
 using System;
@@ -103,7 +103,7 @@ public class Player
         for (int i = 0; i < UntilLimit; i++)
         {
             if (ActiveInstance(type) != null)
-                return true;
+                return Frames(1);
             if (!Frames(1))
                 return false;
         }

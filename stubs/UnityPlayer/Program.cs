@@ -1,5 +1,5 @@
-// Stand-in for the Unity player's start: `UnityPlayer.exe [script]` reads the commands from the script file, or
-// from standard input. Settings: UNITYPLAYER_USERDIR, the user folder (persistentDataPath), by default
+// Stand-in for the Unity player's start: `UnityPlayer.exe [script] [+connect_lobby id]` reads the commands from
+// the script file, or from standard input; the game reads its own arguments (+connect_lobby) from the command line. Settings: UNITYPLAYER_USERDIR, the user folder (persistentDataPath), by default
 // ~/.local/share/ElectionCampaign; UNITYPLAYER_ASSETS, the game's Assets folder, by default the src/Assets of the
 // checkout that this program was built in.
 using System;
@@ -14,7 +14,7 @@ static class Program
             ?? Path.Combine(home, ".local", "share", "ElectionCampaign");
         string assets = Environment.GetEnvironmentVariable("UNITYPLAYER_ASSETS") ?? FindAssets();
         Player.Boot(assets, userDir);
-        using (TextReader script = args.Length > 0 ? File.OpenText(args[0]) : Console.In)
+        using (TextReader script = args.Length > 0 && !args[0].StartsWith("+") ? File.OpenText(args[0]) : Console.In)
         {
             if (new Player(Console.Out).Run(script))
                 UnityEngine.EngineHost.Quit();

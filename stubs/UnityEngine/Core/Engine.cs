@@ -6,7 +6,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq.Expressions;
 using System.Reflection;
 
 namespace UnityEngine
@@ -56,15 +55,21 @@ namespace UnityEngine
                 if (!co.m_done && co.m_wait is WaitForEndOfFrame && FrameIndex >= co.m_waitFrame) Resume(co);
             s_inEndOfFrame = false;
             s_coroutines.RemoveAll(c => c.m_done);
-            var due = s_destroys.Where(d => Now + 1e-6 >= d.Value).ToList();
-            s_destroys.RemoveAll(d => Now + 1e-6 >= d.Value);
-            foreach (var d in due) DestroyNow(d.Key);
+            RunDestroys();
             RunPendingLoads();
             s_inFrame = false;
         }
 
+        static void RunDestroys()
+        {
+            var due = s_destroys.Where(d => Now + 1e-6 >= d.Value).ToList();
+            s_destroys.RemoveAll(d => Now + 1e-6 >= d.Value);
+            foreach (var d in due) DestroyNow(d.Key);
+        }
+
         static bool Runs(MonoBehaviour mb) => !mb.m_destroyed && mb.enabled && mb.m_gameObject.activeInHierarchy;
 
+        // An object that a new scene's Awake destroys goes before that scene's first Start.
         static void RunPendingLoads()
         {
             while (PendingLoads.Count > 0)
@@ -72,6 +77,7 @@ namespace UnityEngine
                 Action load = PendingLoads[0];
                 PendingLoads.RemoveAt(0);
                 load();
+                RunDestroys();
             }
         }
 
@@ -99,22 +105,33 @@ namespace UnityEngine
             return true;
         }
 
-        // Messages are found once per script type and compiled to a direct call.
+        // Messages are found once per script type and bound to a delegate.
         internal static void Call(MonoBehaviour mb, string message)
         {
             if (!s_messages.TryGetValue((mb.GetType(), message), out Func<MonoBehaviour, object> call))
             {
                 MethodInfo m = FindMethod(mb.GetType(), message, null, false);
                 if (m != null)
-                {
-                    ParameterExpression p = Expression.Parameter(typeof(MonoBehaviour));
-                    Expression body = Expression.Call(Expression.Convert(p, m.DeclaringType), m);
-                    body = m.ReturnType == typeof(void) ? Expression.Block(body, Expression.Constant(null)) : (Expression)Expression.Convert(body, typeof(object));
-                    call = Expression.Lambda<Func<MonoBehaviour, object>>(body, p).Compile();
-                }
+                    call = (Func<MonoBehaviour, object>)typeof(Engine).GetMethod(nameof(Bind), BindingFlags.Static | BindingFlags.NonPublic)
+                        .MakeGenericMethod(m.DeclaringType).Invoke(null, new object[] { m });
                 s_messages[(mb.GetType(), message)] = call;
             }
             if (call != null) Invoke(mb, call);
+        }
+
+        static Func<MonoBehaviour, object> Bind<T>(MethodInfo m) where T : MonoBehaviour
+        {
+            if (m.ReturnType == typeof(void))
+            {
+                var action = (Action<T>)Delegate.CreateDelegate(typeof(Action<T>), m);
+                return mb => { action((T)mb); return null; };
+            }
+            if (m.ReturnType == typeof(IEnumerator))
+            {
+                var func = (Func<T, IEnumerator>)Delegate.CreateDelegate(typeof(Func<T, IEnumerator>), m);
+                return mb => func((T)mb);
+            }
+            return mb => m.Invoke(mb, null);
         }
 
         internal static void SendMessageUpwards(GameObject go, string name, object value)

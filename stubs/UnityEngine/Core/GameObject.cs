@@ -13,7 +13,7 @@ namespace UnityEngine
         internal bool m_prefab;                 // part of a prefab template: never active, in no scene
         internal Engine.SceneData m_scene;      // set on root objects only
 
-        public GameObject() : this("GameObject") { }
+        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -55,11 +55,10 @@ namespace UnityEngine
             if (was != activeInHierarchy) Engine.ActivationChanged(this, !was);
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        public Component AddComponent(Type type)
+        // On an active object the new script gets Awake and OnEnable at once.
+        public T AddComponent<T>() where T : Component
         {
-            Component c = Engine.AddComponentNoAwake(this, type);
+            var c = (T)Engine.AddComponentNoAwake(this, typeof(T));
             if (c != null) Engine.AwakeObject(this);
             return c;
         }
@@ -68,13 +67,14 @@ namespace UnityEngine
         public Component GetComponent(Type type) => m_components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.m_destroyed);
         public T[] GetComponents<T>() => m_components.Where(c => c is T && !c.m_destroyed).Cast<T>().ToArray();
 
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        // Itself and its children, active ones only.
+        public T[] GetComponentsInChildren<T>()
         {
             var found = new List<T>();
             foreach (GameObject go in Engine.Hierarchy(this))
-                if (includeInactive || go.activeInHierarchy) found.AddRange(go.GetComponents<T>());
+                if (go.activeInHierarchy) found.AddRange(go.GetComponents<T>());
             return found.ToArray();
         }
 

@@ -43,7 +43,7 @@ namespace UnityEngine
         // The stack without the frames through which the engine called the script.
         public static void LogException(Exception e) => LogError(e.GetType().FullName + ": " + e.Message + "\n"
             + string.Join("\n", (e.StackTrace ?? "").Split('\n').Where(l => !l.Contains("System.Reflection.")
-                && !l.Contains("(wrapper dynamic-method)") && !l.Contains("UnityEngine.Engine.Invoke"))));
+                && !l.Contains("at UnityEngine.Engine"))));
 
         static string Text(object message) => message?.ToString() ?? "Null";
     }
