@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
+[Collection("InProcess")]
 public class ShippedDataTests
 {
     // The map path that the scene gives DataLoader in its inspector fields.
@@ -19,6 +20,11 @@ public class ShippedDataTests
     // loads once per process (a second load would checksum the same files twice), so a run that already loaded it
     // keeps it.
     public ShippedDataTests()
+    {
+        EnsureLoaded();
+    }
+
+    public static void EnsureLoaded()
     {
         if (XMLLoader.fileHashDictionary.Count > 0)
             return;
