@@ -13,10 +13,10 @@ static class Program
         string userDir = Environment.GetEnvironmentVariable("UNITYPLAYER_USERDIR")
             ?? Path.Combine(home, ".local", "share", "ElectionCampaign");
         string assets = Environment.GetEnvironmentVariable("UNITYPLAYER_ASSETS") ?? FindAssets();
-        Player.Boot(assets, userDir);
+        PlayerHost.Boot(assets, userDir);
         using (TextReader script = args.Length > 0 && !args[0].StartsWith("+") ? File.OpenText(args[0]) : Console.In)
         {
-            if (new Player(Console.Out).Run(script))
+            if (new PlayerHost(Console.Out).Run(script))
                 UnityEngine.EngineHost.Quit();
         }
         return 0;

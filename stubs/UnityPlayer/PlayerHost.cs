@@ -1,7 +1,8 @@
 // Stand-in for the Unity player: it does the player's part and no more. It points Application.dataPath at
 // src/Assets and persistentDataPath at the user folder, hands the engine the scene lists (Scenes/*.scene, the root
 // objects that the game's scenes hold), loads the first scene, runs frames, and takes typed commands, one a line:
-//   click Component.method [args]   calls a public method on the active instance of that component (a button press)
+//   click [path/]Component.method [args]   calls a public method on the active instance of that component (a button
+//                                   press), or on the one of the object at that path (a click on a map object)
 //   key KeyCode[+KeyCode...]        holds those keys down together for one frame
 //   wait N                          runs N frames
 //   until Component                 runs frames until one is active, then one more (its Start has run)
@@ -14,14 +15,14 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-public class Player
+public class PlayerHost
 {
     public const string FirstScene = "IntroMovieScene";
     const int UntilLimit = 20000;
 
     readonly TextWriter m_out;
 
-    public Player(TextWriter output)
+    public PlayerHost(TextWriter output)
     {
         m_out = output;
     }
@@ -39,7 +40,7 @@ public class Player
 
     public static string SceneList(string name)
     {
-        using (Stream stream = typeof(Player).Assembly.GetManifestResourceStream(name))
+        using (Stream stream = typeof(PlayerHost).Assembly.GetManifestResourceStream(name))
         {
             return stream == null ? null : new StreamReader(stream).ReadToEnd();
         }
@@ -114,8 +115,9 @@ public class Player
     void Click(string target, string[] args)
     {
         int dot = target.LastIndexOf('.');
-        Type type = FindType(target.Substring(0, dot));
-        Component instance = ActiveInstance(type);
+        int slash = target.LastIndexOf('/', dot);
+        Type type = FindType(target.Substring(slash + 1, dot - slash - 1));
+        Component instance = slash < 0 ? ActiveInstance(type) : GameObject.Find(target.Substring(0, slash))?.GetComponent(type);
         if (instance == null)
         {
             m_out.WriteLine("click: no active " + type.Name);
@@ -152,6 +154,14 @@ public class Player
                     texts.Add(text.text);
                 else if (c is UnityEngine.UI.InputField field && !string.IsNullOrEmpty(field.text))
                     texts.Add("[" + field.text + "]");
+                else if (c is UnityEngine.UI.Toggle toggle)
+                    texts.Add(toggle.isOn ? "[x]" : "[ ]");
+                else if (c is UnityEngine.UI.Slider slider)
+                    texts.Add(slider.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+                else if (c is UnityEngine.UI.Dropdown dropdown && dropdown.value < dropdown.options.Count)
+                    texts.Add("<" + dropdown.options[dropdown.value].text + ">");
+                else if (c is UnityEngine.UI.Image image && image.sprite != null)
+                    texts.Add("(" + image.sprite.name + ")");
             }
             if (texts.Count > 0)
                 m_out.WriteLine(PathOf(go.transform) + ": " + string.Join(" | ", texts).Replace("\n", " / "));
