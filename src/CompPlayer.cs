@@ -500,7 +500,7 @@ public class CompPlayer : MonoBehaviour {
     public int AIFindTargetStateForOperative(CPlayerInfo pPlayer, int ulOperative){
         CState tempState;
         int bestScore = 0;
-        int bestState = int.MaxValue;
+        int bestState = 0;
         int iNumStates;
         int i;
         int piRed, piBlue, piAverageIdeology, iEnth;

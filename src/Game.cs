@@ -1005,6 +1005,11 @@ public class Game : MonoBehaviour
 						World.g_World.SpawnInterview(interviewData);
 						bReturn = true;
 						break;
+					case (int)GameMsgTypes.GAMEMSG_INTERVIEWRESPONSE:
+						GAMEMSG_INTERVIEWRESPONSEDATA responseData = (GAMEMSG_INTERVIEWRESPONSEDATA)msg;
+						World.g_World.ApplyResponse(InterviewWnd.m_Interview.GetResponse(responseData.szResponse), responseData.ulPlayerID, responseData.ulStateID);
+						bReturn = true;
+						break;
 					case (int)GameMsgTypes.GAMEMSG_NEWACTIVIST:
 						GAMEMSG_ACTIVISTDATA activistData = (GAMEMSG_ACTIVISTDATA)msg;
 						if (World.g_World.ValidateHireActivist(activistData))

@@ -423,7 +423,6 @@ public class InterviewWnd : MonoBehaviour
         m_AnswerBG.SetActive(false);
 
         HandleResponse(response, (int)m_ulAttendee);
-        World.g_World.ApplyResponse( response, (int) m_ulAttendee );
 
         pollCurrentData = World.g_World.GetPointSnapshot(m_ulAttendee);
 

@@ -575,6 +575,12 @@ public class MainGameWnd : MonoBehaviour
 
 	public void onClickButton_BuildHQ()
 	{
+		CPlayerInfo player = World.g_World.GetCurrentPlayer();
+		if (player.GetHQLevelInState(player.GetCurrentState()) == 0)
+		{
+			PopupManager.UnhidePopup_BuildHQPopup();
+			return;
+		}
 		PopupManager.UnhidePopup_UpgradeHQPopup();
 	}
 

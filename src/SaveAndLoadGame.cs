@@ -161,6 +161,7 @@ public static class SaveAndLoadGame
             SaveGameData save = (SaveGameData)bfRawData.Deserialize(dataFile);
             dataFile.Close();
 
+            CMap oldMap = CMap.g_CMap;
             SceneManager.LoadScene("MapScene");
             Game.g_game.DelayFunctionUntil(() => 
             {
@@ -168,7 +169,7 @@ public static class SaveAndLoadGame
             },
             () => 
             {
-                return CMap.g_CMap != null;
+                return CMap.g_CMap != null && CMap.g_CMap != oldMap;
             });
         }
     }

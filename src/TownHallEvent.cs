@@ -46,7 +46,7 @@ public class TownHallEvent : MapEvent
     }
     public override void DestroyIcon()
     {
-        World.g_World.DestroyTownHallIcon(GetTargetState(), GetTriggeringTurn());
+        Game.g_game.RemoveIcon(strIconUID);
         isActive = false;
     }
     public int GetStaminaCost() { return iStaminaCost; }

@@ -1272,7 +1272,7 @@ public class World : MonoBehaviour
         }
 
         // Running-mate activists skip the money and UID checks.
-        if (data.iType == (int)PoliticalActivists.PA_RUNNINGMATE)
+        if (data.paType == (int)PoliticalActivists.PA_RUNNINGMATE)
         {
             return true;
         }
@@ -1299,7 +1299,7 @@ public class World : MonoBehaviour
             return false; 
         }
 
-        if (data.iType != (int)PoliticalActivists.PA_RUNNINGMATE)
+        if (data.iType != (int)GAMEMSG.GAMEMSG_SET_RUNNING_MATE)
         {
             return false;
         }
@@ -1562,7 +1562,6 @@ public class World : MonoBehaviour
         CCandidateInfo pCandidate = GetCurrentPlayer().GetCandidate();
         CCandidateInfo pOpponent = GetCurrentOpponent().GetCandidate();
         PollingData pDataNow = GetPollingData(GetCurrentWeek());
-        pDataNow.EvenOutData();
 
         int ulWinner2;
         // Ties in the national poll count as a win for the current player.
@@ -1616,8 +1615,6 @@ public class World : MonoBehaviour
     public bool IsDeadHeat()
     {
         PollingData dataNow = GetPollingData(GetCurrentWeek());
-
-        dataNow.EvenOutData();
         float fCurrWeekSupportMargin_2 = dataNow[1];
         float fCurrWeekSupportMargin_1 = dataNow[0];
         // A dead heat is a gap under 4 points after truncation. For example, 51.9 against 48.2
@@ -3173,7 +3170,7 @@ public class World : MonoBehaviour
         int iState = dataIn.iState;
         int iAttendingPlayer = dataIn.iAttendingPlayer;
 
-        TownHallEvent townHall = FindTownHallEvent(iState);
+        TownHallEvent townHall = (TownHallEvent)m_mapEvents.Find(x => x.GetEventType() == MapEventType.TownHall && x.GetTargetState() == iState && x.GetTargetPlayer() == iAttendingPlayer && x.CheckIfActive(dataIn.iTurnNum));
         if (townHall == null)
         {
             return;
@@ -3266,7 +3263,7 @@ public class World : MonoBehaviour
                 if (m_lPlayers[i].GetCurrentState() == townHall.GetTargetState())
                 {
                     bHasColission = true;
-                    townHall.SetTargetState(townHall.GetTargetState() + 1);
+                    townHall.SetTargetState((townHall.GetTargetState() + 1) % CMap.g_CMap.GetNumStates());
                 }
             }
 
@@ -3372,7 +3369,7 @@ public class World : MonoBehaviour
                 if (m_lPlayers[i].GetCurrentState() == politicalOpportunityEvent.GetTargetState())
                 {
                     bHasColission = true;
-                    politicalOpportunityEvent.SetTargetState(politicalOpportunityEvent.GetTargetState() + 1);
+                    politicalOpportunityEvent.SetTargetState((politicalOpportunityEvent.GetTargetState() + 1) % CMap.g_CMap.GetNumStates());
                 }
             }
 

@@ -24,7 +24,7 @@ public class ShippedDataTests
         EnsureLoaded();
     }
 
-    public static void EnsureLoaded()
+    internal static void EnsureLoaded()
     {
         if (XMLLoader.fileHashDictionary.Count > 0)
             return;
@@ -53,7 +53,7 @@ public class ShippedDataTests
     public void IssuesTraitsAndEventsLoad()
     {
         CMapInfo map = DataManager.GetMapInfo();
-        Assert.Equal(2, map.GetNumIssues());
+        Assert.Equal(10, map.GetNumIssues());
         Assert.Equal(3, map.GetIssue("ECONOMY").GetStatePosition(2, (int)PartyCategories.PARTY_RIGHT));
         Assert.Equal(2, map.GetIssue("ECONOMY").GetStatePosition(0, (int)PartyCategories.PARTY_RIGHT));
         Assert.Equal(4, map.GetIssue("HEALTH").GetStateImportance(0, (int)PartyCategories.PARTY_INDEPENDENT));
@@ -62,11 +62,11 @@ public class ShippedDataTests
     }
 
     [Fact]
-    public void CandidatesOnePerPartyAndTheHiddenTemplate()
+    public void CandidatesTwoPerPartyAndTheHiddenTemplate()
     {
         var candidates = DataManager.GetCandidateList();
-        Assert.Equal("CandLeft", candidates.Single(c => c.m_politicalParty == (int)PartyCategories.PARTY_LEFT).m_internalName);
-        Assert.Equal("CandRight", candidates.Single(c => c.m_politicalParty == (int)PartyCategories.PARTY_RIGHT).m_internalName);
+        Assert.Equal(new[] { "CandLeft", "CandLeftMate" }, candidates.Where(c => c.m_politicalParty == (int)PartyCategories.PARTY_LEFT).Select(c => c.m_internalName));
+        Assert.Equal(new[] { "CandRight", "CandRightMate" }, candidates.Where(c => c.m_politicalParty == (int)PartyCategories.PARTY_RIGHT).Select(c => c.m_internalName));
         CCandidateInfo template = DataManager.GetCandidateInfo("CustomCandidateTemplate");
         Assert.True(template.m_politicalParty < 0);
         Assert.NotNull(DataManager.GetBobbleheadConfig(template.m_configName));

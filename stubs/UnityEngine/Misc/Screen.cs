@@ -34,6 +34,8 @@ namespace UnityEngine
                 Screen.width = width;
                 Screen.height = height;
             }
+            else
+                Debug.LogWarning("Screen.SetResolution: invalid size " + width + " x " + height);
             fullScreen = fullscreen;
         }
     }
@@ -44,11 +46,13 @@ namespace UnityEngine
 
         static int s_Level = 3;
 
-        // A level outside the list is ignored.
+        // A level outside the list is reported and ignored.
         public static void SetQualityLevel(int index)
         {
             if (index >= 0 && index < names.Length)
                 s_Level = index;
+            else
+                Debug.LogWarning("QualitySettings.SetQualityLevel: invalid level " + index);
         }
     }
 }

@@ -6,11 +6,16 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : UIBehaviour
     {
-        // Set while an EventSystem component is enabled, as in Unity.
-        public static EventSystem current { get; set; }
+        // The first enabled EventSystem, as in Unity: when it is disabled the next enabled one takes over.
+        static readonly System.Collections.Generic.List<EventSystem> s_enabled = new System.Collections.Generic.List<EventSystem>();
+        public static EventSystem current
+        {
+            get { return s_enabled.Count > 0 ? s_enabled[0] : null; }
+            set { s_enabled.Remove(value); if (value != null) s_enabled.Insert(0, value); }
+        }
 
-        protected virtual void OnEnable() { current = this; }
-        protected virtual void OnDisable() { if (current == this) current = null; }
+        protected virtual void OnEnable() { s_enabled.Add(this); }
+        protected virtual void OnDisable() { s_enabled.Remove(this); }
 
         public bool IsPointerOverGameObject() => false;
     }

@@ -1,0 +1,212 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+// Two players: two processes of the start with their own user folder and Steam user id and one shared Steam folder,
+// fed their commands step by step (each waits for what the other has done).
+public class MultiplayerTests
+{
+    sealed class Player : IDisposable
+    {
+        readonly Process m_process;
+        readonly StringBuilder m_output = new StringBuilder();
+        int m_mark;
+
+        public Player(string steamDir, string id, string name, string args = "")
+        {
+            var info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UnityPlayer.exe") + "\" " + args)
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            info.EnvironmentVariables["UNITYPLAYER_ASSETS"] = StartRun.Assets();
+            info.EnvironmentVariables["UNITYPLAYER_USERDIR"] = StartRun.NewFolder();
+            info.EnvironmentVariables["STEAM_STANDIN_DIR"] = steamDir;
+            info.EnvironmentVariables["STEAM_STANDIN_USERID"] = id;
+            info.EnvironmentVariables["STEAM_STANDIN_NAME"] = name;
+            m_process = Process.Start(info);
+            m_process.OutputDataReceived += (s, e) => { lock (m_output) m_output.AppendLine(e.Data); };
+            m_process.ErrorDataReceived += (s, e) => { lock (m_output) m_output.AppendLine(e.Data); };
+            m_process.BeginOutputReadLine();
+            m_process.BeginErrorReadLine();
+        }
+
+        public void Send(params string[] commands)
+        {
+            foreach (string command in commands)
+                m_process.StandardInput.WriteLine(command);
+            m_process.StandardInput.Flush();
+        }
+
+        /// <summary>What it printed since the last Mark.</summary>
+        public string Since()
+        {
+            lock (m_output) return m_output.ToString().Substring(m_mark);
+        }
+
+        public void Mark()
+        {
+            lock (m_output) m_mark = m_output.Length;
+        }
+
+        /// <summary>Runs frames on this player (looking at its screen) and the other until the screen shows the pattern.</summary>
+        public string WaitFor(string pattern, Player other = null)
+        {
+            for (int i = 0; i < 150; i++)
+            {
+                Match match = Regex.Match(Since(), pattern);
+                if (match.Success)
+                    return match.Value;
+                Send("wait 5", "screen");
+                other?.Send("wait 5");
+                Thread.Sleep(100);
+            }
+            throw new Exception("no \"" + pattern + "\" in:\n" + Since());
+        }
+
+        public void Dispose()
+        {
+            try { Send("quit"); } catch (IOException) { }
+            if (!m_process.WaitForExit(10000))
+                m_process.Kill();
+        }
+    }
+
+    const string Host = "1001", Guest = "1002";
+
+    static void CreateLobby(Player host, bool isPrivate = false)
+    {
+        host.Send("until TitleScreenWnd", "click TitleScreenWnd.onClickButton_Multiplayer", "until LobbySelectionWnd", "click LobbySelectionWnd.onClickButton_Create");
+        if (isPrivate)
+            host.Send("click NewGameScreenController.OnClickPrivateGame", "click InputField.set_text secret");
+        host.Send("click NewGameScreenController.OnNextButton", "click NewGameScreenController.OnNextButton", "click NewGameScreenController.OnNextButton", "until LobbyWnd");
+        host.WaitFor("Lobby/m_hostNameText: Alice");
+    }
+
+    static void ListAndJoin(Player guest, Player host)
+    {
+        guest.Send("until TitleScreenWnd", "click TitleScreenWnd.onClickButton_Multiplayer", "until LobbySelectionWnd");
+        guest.WaitFor("LobbyListEntry\\(Clone\\): My Campaign - Alice", host);
+        guest.Send("click LobbySelectionWnd.OnSelectLobby 0", "click LobbySelectionWnd.onClickButton_Join");
+    }
+
+    static void ChooseCandidate(Player guest, Player host)
+    {
+        guest.WaitFor("Select Your Candidate", host);
+        guest.Send("click NewGameScreenController.OnNextButton");
+        guest.WaitFor("Lobby/m_hostNameText: Alice", host);
+        host.WaitFor("Lobby/m_guestNameText: Bob", guest);
+    }
+
+    static void InLobby(Action<Player, Player> then)
+    {
+        string steam = StartRun.NewFolder();
+        using (var host = new Player(steam, Host, "Alice"))
+        using (var guest = new Player(steam, Guest, "Bob"))
+        {
+            CreateLobby(host);
+            ListAndJoin(guest, host);
+            ChooseCandidate(guest, host);
+            host.Mark();
+            guest.Mark();
+            then(host, guest);
+        }
+    }
+
+    [Fact]
+    public void GuestListsAndJoinsTheHostsLobby()
+    {
+        InLobby((host, guest) =>
+        {
+            Assert.Contains("Lobby/m_guestCandidateText: Bob Baker", host.WaitFor("Lobby/m_guestCandidateText: .*"));
+            Assert.Contains("Ann Able", guest.WaitFor("Lobby/m_hostCandidateText: .*"));
+        });
+    }
+
+    [Fact]
+    public void PrivateLobbyRefusesAWrongPasswordAndTakesTheRightOne()
+    {
+        string steam = StartRun.NewFolder();
+        using (var host = new Player(steam, Host, "Alice"))
+        using (var guest = new Player(steam, Guest, "Bob"))
+        {
+            CreateLobby(host, true);
+            ListAndJoin(guest, host);
+            guest.Send("click InputField.set_text wrong", "click PasswordEntryWnd.InputPassword", "wait 5", "screen");
+            guest.WaitFor("PasswordEntry/gameNameText: My Campaign");
+            Assert.DoesNotContain("Select Your Candidate", guest.Since());
+            guest.Send("click InputField.set_text secret", "click PasswordEntryWnd.InputPassword");
+            ChooseCandidate(guest, host);
+        }
+    }
+
+    [Fact]
+    public void BothReadyStartTheCampaignAndChatBothWays()
+    {
+        InLobby((host, guest) =>
+        {
+            host.Send("click LobbyWnd.onClickButton_Ready");
+            guest.Send("click LobbyWnd.onClickButton_Ready");
+            for (int i = 0; i < 5; i++)
+            {
+                host.Send("wait 5");
+                guest.Send("wait 5");
+                Thread.Sleep(200);
+            }
+            host.Send("click LobbyWnd.onClickButton_Start", "until MainGameWnd");
+            guest.Send("until MainGameWnd");
+            Assert.Contains("Week 1/", host.WaitFor("m_CurrentWeek: .*", guest));
+            Assert.Contains("Week 1/", guest.WaitFor("m_CurrentWeek: .*", host));
+            host.Send("click MainGameWnd.onClickButton_ShowChat", "click InputField.set_text HelloBob", "click ChatBoxWnd.onClickButton_Send");
+            guest.Send("click MainGameWnd.onClickButton_ShowChat", "click InputField.set_text HiAlice", "click ChatBoxWnd.onClickButton_Send");
+            host.WaitFor("[Mm]essageLog: Ann Able: HelloBob / Bob Baker: HiAlice", guest);
+            guest.WaitFor("[Mm]essageLog: Ann Able: HelloBob / Bob Baker: HiAlice", host);
+        });
+    }
+
+    [Fact]
+    public void KickedGuestIsToldAndBackAtTheList()
+    {
+        InLobby((host, guest) =>
+        {
+            host.Send("click LobbyWnd.onClickButton_Kick");
+            guest.WaitFor("m_message: You were removed from the lobby.", host);
+            guest.WaitFor("LobbyListEntry\\(Clone\\): My Campaign - Alice", host);
+        });
+    }
+
+    [Fact]
+    public void HostIsToldWhenTheGuestLeaves()
+    {
+        InLobby((host, guest) =>
+        {
+            guest.Send("click LobbyWnd.onClickButton_Leave");
+            host.WaitFor("m_message: The other player left the game.", guest);
+        });
+    }
+
+    [Fact]
+    public void ConnectLobbyArgumentAsksAndJoins()
+    {
+        string steam = StartRun.NewFolder();
+        using (var host = new Player(steam, Host, "Alice"))
+        {
+            CreateLobby(host);
+            string lobby = Path.GetFileName(Directory.GetDirectories(Path.Combine(steam, "lobbies")).Single());
+            using (var guest = new Player(steam, Guest, "Bob", "+connect_lobby " + lobby))
+            {
+                guest.Send("until TitleScreenWnd");
+                guest.WaitFor("m_message: Alice invites you to a game.", host);
+                guest.Send("click MessageBox.OnPressYes");
+                ChooseCandidate(guest, host);
+            }
+        }
+    }
+}
