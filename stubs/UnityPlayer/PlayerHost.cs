@@ -162,6 +162,8 @@ public class PlayerHost
                     texts.Add("<" + dropdown.options[dropdown.value].text + ">");
                 else if (c is UnityEngine.UI.Image image && image.sprite != null)
                     texts.Add("(" + image.sprite.name + ")");
+                if (c is UnityEngine.UI.Selectable selectable && !selectable.interactable)
+                    texts.Add("{disabled}");
             }
             if (texts.Count > 0)
                 m_out.WriteLine(PathOf(go.transform) + ": " + string.Join(" | ", texts).Replace("\n", " / "));

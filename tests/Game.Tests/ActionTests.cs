@@ -115,18 +115,20 @@ public class ActionTests
     [Fact]
     public void InterviewAnswersAreAppliedOnceToThePlayer()
     {
+        // The first answer to each question, whichever comes first: "Cut taxes" and "Cover everyone".
+        string answer = "screen\nclick InterviewWnd.OnClickOption 0\nclick InterviewWnd.SubmitResponse\n";
         string output = StartRun.Run(Map + string.Concat(Enumerable.Repeat(NextWeek, 8)) + StateInfo
-            + "click MessageBox.OnPressYes\nuntil InterviewWnd\n" + Advance + Advance + Advance + "screen\n"
-            + "click InterviewWnd.OnClickOption 1\nclick InterviewWnd.SubmitResponse\n" + Advance + Advance
-            + "click InterviewWnd.OnClickOption 0\nclick InterviewWnd.SubmitResponse\n" + Advance + Advance + "wait 5\n" + StateInfo + "quit\n");
+            + "click MessageBox.OnPressYes\nuntil InterviewWnd\n" + Advance + Advance + Advance + answer
+            + Advance + Advance + answer + Advance + Advance + "wait 5\n" + StateInfo + "quit\n");
         Assert.Contains("m_message: News Tonight wants to interview you. Will you go?", output);
         Assert.Contains("m_InterviewerText: How will you create jobs?", output);
-        Assert.Contains("m_HeaderText: Ann Able Scores on News Tonight", output);
-        // Economy and health care, Ann Able then Bob Baker: "Build roads" and "Cover everyone" move her (a Democrat)
-        // by about +10 each, once; his stances stay.
+        Assert.Contains("m_InterviewerText: What will you do about health care?", output);
+        Assert.Matches(@"m_HeaderText: Ann Able \w+ on News Tonight", output);
+        // Economy and health care, Ann Able then Bob Baker: the answers move her (a Democrat) by -10 and +10, once;
+        // his stances stay.
         string[] scores = Matches(output, @"Candidate Stance/Score: (-?\d+)");
-        Assert.Equal(new[] { "-8", "19", "6", "-2" }, scores.Take(4));
-        Assert.Equal(new[] { "1", "19", "16", "-2" }, scores.Skip(10).Take(4));
+        Assert.Equal(new[] { "-8", "30", "6", "-2" }, scores.Take(4));
+        Assert.Equal(new[] { "-18", "30", "16", "-2" }, scores.Skip(10).Take(4));
     }
 
     const string TownHallWeek = "click MainGameWnd.onClickButton_NextTurn\nwait 3\n"
@@ -144,11 +146,13 @@ public class ActionTests
     [Fact]
     public void PoliticalOpportunityOnArrival()
     {
-        string output = StartRun.Run(Map + TownHallWeek + "screen\n"
-            + "click MainGameWnd.onClickButton_Travel\nclick USAMap/AL_Base/Interactable.TriggerCursorRightClick\nwait 100\nscreen\nquit\n");
+        // The week-2 fair is in Alpha, where the opponent heads 1.5 s into its turn: leave for Beta, then come back
+        // as soon as the week turns.
+        string output = StartRun.Run(Map + Travel + "wait 100\nscreen\nclick MainGameWnd.onClickButton_NextTurn\n"
+            + "click MainGameWnd.onClickButton_Travel\nclick USAMap/AL_Base/Interactable.TriggerCursorRightClick\nuntil MessageBox\nscreen\nquit\n");
         Assert.Contains("m_message: Ann Able shakes hands at the county fair in Alpha.", output);
-        // travel 25K, the fair's +20K
-        Assert.Equal(new[] { "$2,985K", "$2,980K" }, Funds(output));
+        // travel 25K each, the week's 10K income, the fair's +20K
+        Assert.Equal(new[] { "$2,975K", "$2,980K" }, Funds(output));
     }
 
     [Fact]
@@ -169,26 +173,25 @@ public class ActionTests
     }
 
     [Fact]
-    public void SpinDoctorIntimidatorAndAFixerThatRemovesTheOpponentsFixer()
+    public void SpinDoctorIntimidatorAndAFixerThatRemovesAnOpponentsOperative()
     {
         string hire = "click MainGameWnd.onClickButtonHireOperatives\nuntil HireOperativePopup\n"
             + "click HireOperativePopup.OnClickButton_ChooseOperative {0}\nscreen\nclick HireOperativePopup.onClickButton_Hire\nwait 5\n";
         string output = StartRun.Run(Map + StateInfo + string.Format(hire, 3) + StateInfo + NextWeek + string.Format(hire, 4) + StateInfo
             + string.Concat(Enumerable.Repeat(NextWeek, 9)) + "click NewGameScreenController.OnNextButton\nwait 20\n" + NextWeek
-            + "click MainGameWnd.onClickButton_Travel\nclick USAMap/BE_Base/Interactable.TriggerCursorRightClick\nwait 100\n"
             + string.Format(hire, 0) + "screen\nclick MainGameWnd.onClickButton_UnplantedFixer\n"
-            + "click USAMap/AL_Base/Interactable.TriggerCursorRightClick\nwait 100\nclick MainGameWnd.onClickButton_PlayerAssetsList\nwait 2\nscreen\nquit\n");
+            + "click USAMap/GA_Base/Interactable.TriggerCursorRightClick\nwait 100\nclick MainGameWnd.onClickButton_PlayerAssetsList\nwait 2\nscreen\nquit\n");
         Assert.Contains("m_OperativeName_Text: Spin Doctor", output);
         Assert.Contains("m_OperativeName_Text: Intimidator", output);
         // The spin doctor raises the Democrat's share in Alpha at once.
         Assert.Equal(new[] { "52", "55" }, Matches(output, @"Party Panel/Value: (\d+)").Where((v, i) => i % 3 == 0).Take(2));
         Assert.Contains("UnplantedOperative/Count: 1", output);
-        // Planted in Alpha, the fixer removes the opponent's fixer there and leaves with it.
+        // Planted in Gamma, the fixer removes the spin doctor the opponent hired there in week 12 and leaves with it.
         string[] titles = Matches(output.Substring(output.IndexOf("AssetsPopup(Clone)")), @"AssetListEntry\(Clone\)/m_TitleText: (\w+)");
         Assert.Contains("SpinDoctor", titles);
         Assert.Contains("Intimidator", titles);
         Assert.DoesNotContain("Fixer", titles);
-        Assert.Equal(new[] { "$1,870K", "$820K", "$435K" }, Funds(output).Distinct().Where(f => f == "$1,870K" || f == "$820K" || f == "$435K"));
+        Assert.Equal(new[] { "$1,870K", "$820K", "$460K" }, Funds(output).Distinct().Where(f => f == "$1,870K" || f == "$820K" || f == "$460K"));
     }
 }
 

@@ -53,6 +53,20 @@ public class CandidateEditorTests
     }
 
     [Fact]
+    public void SpentBudgetDisablesEveryRaise()
+    {
+        string raise = "click " + Editor + "m_{0}Spinner/SpinnerControl.OnNextValue\n";
+        string output = StartRun.Run("until TitleScreenWnd\nclick TitleScreenWnd.onClickButton_PlayGame\nuntil NewGameScreenController\n"
+            + "click NewGameScreenController.OnNextButton\nclick NewGameScreenController.OnCustomCandidateButton\n"
+            + string.Concat(Enumerable.Repeat(string.Format(raise, "stamina"), 4).Concat(Enumerable.Repeat(string.Format(raise, "intelligence"), 5)))
+            + "screen\n" + string.Format(raise, "charisma") + "screen\nquit\n", StartRun.NewFolder());
+        int oneLeft = output.IndexOf(Editor + "m_statPointsLeftValue: 1");
+        Assert.DoesNotContain("m_rightButton: {disabled}", output.Substring(0, oneLeft));
+        Assert.Contains(Editor + "m_statPointsLeftValue: 0", output);
+        Assert.Contains(Editor + "m_experienceSpinner/m_rightButton: {disabled}", output.Substring(oneLeft));
+    }
+
+    [Fact]
     public void SavedCandidateIsLoadedAtStartWithItsLook()
     {
         string output = StartRun.Run(ToRightList + "screen\nclick NewGameScreenController.OnEditCustomCandidateButton\n"

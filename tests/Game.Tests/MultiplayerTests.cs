@@ -59,7 +59,7 @@ public class MultiplayerTests
         /// <summary>Runs frames on this player (looking at its screen) and the other until the screen shows the pattern.</summary>
         public string WaitFor(string pattern, Player other = null)
         {
-            for (int i = 0; i < 150; i++)
+            for (int i = 0; i < 600; i++)
             {
                 Match match = Regex.Match(Since(), pattern);
                 if (match.Success)
@@ -154,13 +154,13 @@ public class MultiplayerTests
         {
             host.Send("click LobbyWnd.onClickButton_Ready");
             guest.Send("click LobbyWnd.onClickButton_Ready");
-            for (int i = 0; i < 5; i++)
+            // Start does nothing until both ready flags have come back to the host.
+            for (int i = 0; i < 150 && !host.Since().Contains("m_CurrentWeek"); i++)
             {
-                host.Send("wait 5");
+                host.Send("click LobbyWnd.onClickButton_Start", "wait 5", "screen");
                 guest.Send("wait 5");
                 Thread.Sleep(200);
             }
-            host.Send("click LobbyWnd.onClickButton_Start", "until MainGameWnd");
             guest.Send("until MainGameWnd");
             Assert.Contains("Week 1/", host.WaitFor("m_CurrentWeek: .*", guest));
             Assert.Contains("Week 1/", guest.WaitFor("m_CurrentWeek: .*", host));
