@@ -147,27 +147,58 @@ public class MultiplayerTests
         }
     }
 
+    static void StartCampaign(Player host, Player guest)
+    {
+        host.Send("click LobbyWnd.onClickButton_Ready");
+        guest.Send("click LobbyWnd.onClickButton_Ready");
+        // Start does nothing until both ready flags have come back to the host.
+        for (int i = 0; i < 150 && !host.Since().Contains("m_CurrentWeek"); i++)
+        {
+            host.Send("click LobbyWnd.onClickButton_Start", "wait 5", "screen");
+            guest.Send("wait 5");
+            Thread.Sleep(200);
+        }
+        guest.Send("until MainGameWnd");
+        Assert.Contains("Week 1/", host.WaitFor("m_CurrentWeek: .*", guest));
+        Assert.Contains("Week 1/", guest.WaitFor("m_CurrentWeek: .*", host));
+    }
+
     [Fact]
     public void BothReadyStartTheCampaignAndChatBothWays()
     {
         InLobby((host, guest) =>
         {
-            host.Send("click LobbyWnd.onClickButton_Ready");
-            guest.Send("click LobbyWnd.onClickButton_Ready");
-            // Start does nothing until both ready flags have come back to the host.
-            for (int i = 0; i < 150 && !host.Since().Contains("m_CurrentWeek"); i++)
-            {
-                host.Send("click LobbyWnd.onClickButton_Start", "wait 5", "screen");
-                guest.Send("wait 5");
-                Thread.Sleep(200);
-            }
-            guest.Send("until MainGameWnd");
-            Assert.Contains("Week 1/", host.WaitFor("m_CurrentWeek: .*", guest));
-            Assert.Contains("Week 1/", guest.WaitFor("m_CurrentWeek: .*", host));
+            StartCampaign(host, guest);
             host.Send("click MainGameWnd.onClickButton_ShowChat", "click InputField.set_text HelloBob", "click ChatBoxWnd.onClickButton_Send");
-            guest.Send("click MainGameWnd.onClickButton_ShowChat", "click InputField.set_text HiAlice", "click ChatBoxWnd.onClickButton_Send");
+            guest.Send("click MainGameWnd.onClickButton_ShowChat");
+            // Each line reaches both players in the order it was sent; the guest answers once it has the host's.
+            guest.WaitFor("[Mm]essageLog: Ann Able: HelloBob", host);
+            guest.Send("click InputField.set_text HiAlice", "click ChatBoxWnd.onClickButton_Send");
             host.WaitFor("[Mm]essageLog: Ann Able: HelloBob / Bob Baker: HiAlice", guest);
             guest.WaitFor("[Mm]essageLog: Ann Able: HelloBob / Bob Baker: HiAlice", host);
+        });
+    }
+
+    [Fact]
+    public void WeekAdvancesWhenBothAskAndEachSeesTheOthersAction()
+    {
+        InLobby((host, guest) =>
+        {
+            StartCampaign(host, guest);
+            host.Send("click MainGameWnd.onRightClick_Fundraiser");
+            guest.Send("click MainGameWnd.onClickButton_Travel", "click USAMap/GA_Base/Interactable.TriggerCursorRightClick");
+            guest.WaitFor("m_StateInfo_StateName: Gamma", host);
+            host.Mark();
+            host.Send("click MainGameWnd.onClickButton_NextTurn", "wait 20", "screen");
+            Assert.Contains("Week 1/", host.WaitFor("m_CurrentWeek: .*"));
+            guest.Mark();
+            guest.Send("click MainGameWnd.onClickButton_NextTurn");
+            host.WaitFor("m_CurrentWeek: Week 2/", guest);
+            guest.WaitFor("m_CurrentWeek: Week 2/", host);
+            host.Send("click MainGameWnd.onClickButton_PlayerAssetsList", "wait 2", "click AssetsPopup.onClick_OpponentAssetsBtn");
+            host.WaitFor("m_TitleText: Bob Baker\\s+\\S+m_SubText: Gamma");
+            guest.Send("click MainGameWnd.onClickButton_News", "wait 2", "click WeeklyNewsWnd.onClickWeekBtn_Left");
+            guest.WaitFor("m_ParagraphText: Ann Able holds a first fundraiser in Alpha");
         });
     }
 
