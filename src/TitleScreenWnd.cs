@@ -57,8 +57,9 @@ public class TitleScreenWnd : MonoBehaviour
     {
         SoundSystem.PlaySound(SoundFxType.Button_Ok);
 
-        // The local player becomes host. isSimulationMode is left unchanged here, so it keeps
-        // whatever value was last set.
+        // The local player becomes host. isSimulationMode is cleared as in onClickButton_PlayGame,
+        // because a previous Simulate click would otherwise carry over.
+        Game.g_game.isSimulationMode = false;
         MPAdapter.GetInstance().SetHostID(MPAdapter.GetInstance().GetPlayerID());
 
         SceneManager.LoadScene("NewGameScene");

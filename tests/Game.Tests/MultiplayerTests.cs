@@ -203,6 +203,28 @@ public class MultiplayerTests
     }
 
     [Fact]
+    public void AfterASimulationTheHostsMultiplayerGameLetsItTravel()
+    {
+        string steam = StartRun.NewFolder();
+        using (var host = new Player(steam, Host, "Alice"))
+        using (var guest = new Player(steam, Guest, "Bob"))
+        {
+            host.Send("until TitleScreenWnd", "click TitleScreenWnd.onClickButton_Simulate", "until NewGameScreenController",
+                "click NewGameScreenController.OnSelectParty 0", "click NewGameScreenController.OnNextButton", "wait 2",
+                "click NewGameScreenController.OnNextButton", "wait 2", "click NewGameScreenController.OnNextButton", "until MainGameWnd",
+                "key Escape", "wait 2", "click OptionsPopup.onClickButton_MainMenu", "wait 2", "click MessageBox.OnPressYes");
+            CreateLobby(host);
+            ListAndJoin(guest, host);
+            ChooseCandidate(guest, host);
+            host.Mark();
+            StartCampaign(host, guest);
+            host.Send("click MainGameWnd.onClickButton_Travel", "click USAMap/BE_Base/Interactable.TriggerCursorRightClick");
+            host.WaitFor("m_StateInfo_StateName: Beta", guest);
+            Assert.Contains("QuarterlyReportPopup(Clone)/m_HeadlineText: The Race Begins", host.Since());
+        }
+    }
+
+    [Fact]
     public void KickedGuestIsToldAndBackAtTheList()
     {
         InLobby((host, guest) =>
