@@ -41,6 +41,7 @@ public static class SaveAndLoadGame
         public int gameSpeed;
         public PollingData[] weeklyPollingData;
         public Dictionary<int, Dictionary<string, IssueImportanceModifiers>> mapIssueImportanceModifiers;
+        public Dictionary<int, OperativeAdjustments> mapOperativeAdjustments;
         public List<CAd> adList;
         public List<CPoliticalActivist> activistList;
         public List<COperative> operativeList;

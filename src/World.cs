@@ -182,6 +182,7 @@ public class World : MonoBehaviour
         m_newsItems = new List<NewsItem>();
         m_ppStateVotesFor = new Dictionary<int, int>();
         m_mapIssueImportanceModifiers = new Dictionary<int, Dictionary<string, IssueImportanceModifiers>>();
+        m_mapOperativeAdjustments = new Dictionary<int, OperativeAdjustments>();
         m_adList = new List<CAd>();
         m_activistList = new List<CPoliticalActivist>();
         m_operativeList = new List<COperative>();
@@ -322,7 +323,12 @@ public class World : MonoBehaviour
             {
                 PlayerSettings players_setting = gameDataIn.playerSettings[i];
 
-                playerCandidate[i] = DataManager.GetCandidateInfo(players_setting.szCandidateID);
+                CCandidateInfo candidate = DataManager.GetCandidateInfo(players_setting.szCandidateID);
+                if (candidate != null)
+                {
+                    playerCandidate[i] = new CCandidateInfo();
+                    playerCandidate[i].Copy(candidate);
+                }
                 RunningMateCandidate[i] = DataManager.GetCandidateInfo(players_setting.iRunningMateID);
             }
 
@@ -440,6 +446,7 @@ public class World : MonoBehaviour
                         {
                             // Create an icon for the HQ
                             MAP_ICON_DATA IconData = CPMGamePieceManager.CreateHQIconData(player.GetHQTypeInState(i), i, player.GetID());
+                            IconData.strIconUID = Helpers.CreatePieceUID(IconData.iType - player.GetHQLevelInState(i) + 1, player.GetID(), i, 0);
                             IconData.playSound = false;
                             Game.g_game.AddIcon(IconData);
                         }
@@ -644,6 +651,7 @@ public class World : MonoBehaviour
         state.gameSpeed = ulGameSpeed;
         state.weeklyPollingData = m_WeeklyPollingData;
         state.mapIssueImportanceModifiers = m_mapIssueImportanceModifiers;
+        state.mapOperativeAdjustments = m_mapOperativeAdjustments;
         state.adList = m_adList;
         state.activistList = m_activistList;
         state.operativeList = m_operativeList;
@@ -669,6 +677,7 @@ public class World : MonoBehaviour
         ulGameSpeed = stateToLoad.gameSpeed;
         m_WeeklyPollingData = stateToLoad.weeklyPollingData;
         m_mapIssueImportanceModifiers = stateToLoad.mapIssueImportanceModifiers;
+        m_mapOperativeAdjustments = stateToLoad.mapOperativeAdjustments;
         m_adList = stateToLoad.adList;
         m_activistList = stateToLoad.activistList;
         m_operativeList = stateToLoad.operativeList;

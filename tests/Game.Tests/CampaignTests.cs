@@ -73,6 +73,19 @@ public class CampaignTests
         Assert.Contains("m_LocalCandidateFunds: $100K", output);
     }
 
+    // Unspent stamina grows the candidate's stamina (12 -> 13 after four weeks) for this campaign only, not the next.
+    [Fact]
+    public void StaminaGainedInACampaignDoesNotCarryIntoTheNext()
+    {
+        string details = "click MainGameWnd.onClickButton_PlayerCandidateInfo\nwait 2\nscreen\n";
+        string output = StartRun.Run(Map + Weeks(5) + details + "key Escape\nwait 2\nclick OptionsPopup.onClickButton_MainMenu\nwait 2\n"
+            + "click MessageBox.OnPressYes\nuntil TitleScreenWnd\nclick TitleScreenWnd.onClickButton_PlayGame\n" + Setup + details + "quit\n");
+        string[] screens = output.Split(new[] { "CandidateDetailsPopup(Clone)/m_CandidateName: Ann Able" }, System.StringSplitOptions.None);
+        Assert.Equal(3, screens.Length);
+        Assert.Contains("Stamina: 13", screens[1]);
+        Assert.Contains("Stamina: 12", screens[2]);
+    }
+
     [Fact]
     public void SimulationPausesAndPlaysToTheResults()
     {

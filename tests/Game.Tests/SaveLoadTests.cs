@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
@@ -121,6 +123,33 @@ public class SaveLoadTests
         Assert.Contains("m_LocalCandidateIdeologyPoints: Ideology Points:   1000", output);
     }
 
+    const string StateInfo = "click MainGameWnd.onClickButton_PlayerStateInfo\nwait 2\nscreen\nclick StateDetailsPopup.onClickButton_Done\n";
+    const string LoadFirst = "click ListboxManager.SelectEntry 0 True\nclick LoadGamePopup.onClickButton_Load\nuntil MainGameWnd\nwait 2\n" +
+        "click QuarterlyReportPopup.onClickButton_Done\n";
+
+    [Fact]
+    public void SpinDoctorStandingIsSavedAndNotCarriedIntoANewGame()
+    {
+        string output = StartRun.Run(NewGame + "click HelpPopup.OnDoneButton\nclick MainGameWnd.onClickButtonHireOperatives\nuntil HireOperativePopup\n" +
+            "click HireOperativePopup.OnClickButton_ChooseOperative 3\nclick HireOperativePopup.onClickButton_Hire\nwait 5\n" + OpenSaves +
+            "click InputField.set_text Camp\nclick LoadGamePopup.onClickButton_Save\nclick OptionsPopup.onClickButton_MainMenu\n" +
+            "click MessageBox.OnPressYes\n" + NewGame + StateInfo + OpenSaves + LoadFirst + StateInfo + "quit\n");
+        // Alpha: 52/11/37 in a new game, 55/11/34 with the spin doctor hired before the save.
+        string[] left = Regex.Matches(output, @"Party Panel/Value: (\d+)").Cast<Match>().Select(m => m.Groups[1].Value).Where((v, i) => i % 3 == 0).ToArray();
+        Assert.Equal(new[] { "52", "55" }, left);
+    }
+
+    [Fact]
+    public void HQUpgradedAfterALoadReplacesItsPiece()
+    {
+        string upgrade = "click MainGameWnd.onClickButton_BuildHQ\nuntil UpgradeHQPopup\nclick UpgradeHQPopup.OnClickButton_UpgradeHQ\nwait 5\n";
+        string output = StartRun.Run(NewGame + "click HelpPopup.OnDoneButton\n" + upgrade + OpenSaves +
+            "click InputField.set_text Camp\nclick LoadGamePopup.onClickButton_Save\nclick OptionsPopup.onClickButton_SaveLoad\n" + LoadFirst +
+            upgrade + "click MainGameWnd.onClickButton_PlayerAssetsList\nwait 2\nscreen\nquit\n");
+        Assert.Contains("AssetListEntry(Clone)/m_TitleText: Political Operative", output);
+        Assert.Single(output.Split('\n'), line => line.Contains("AssetListEntry(Clone)/m_TitleText: Campaign HQ"));
+    }
+
     // Rules, in this process.
 
     static string SavesDir()
@@ -141,6 +170,7 @@ public class SaveLoadTests
             currentPlayer = 1, currentWeek = 7, weekGoal = 21, m_difficulty = 3, m_startingFundsMultiplier = 1.5f, gameSpeed = 2,
             weeklyPollingData = new[] { new PollingData() },
             mapIssueImportanceModifiers = new Dictionary<int, Dictionary<string, IssueImportanceModifiers>> { { 2, new Dictionary<string, IssueImportanceModifiers> { { "ECONOMY", new IssueImportanceModifiers() } } } },
+            mapOperativeAdjustments = new Dictionary<int, OperativeAdjustments> { { 2, new OperativeAdjustments() } },
             adList = new List<CAd> { new CAd() },
             activistList = new List<CPoliticalActivist> { Helpers.CreateActivist(PA_TYPE.PA_FIXER) },
             operativeList = new List<COperative> { new COperative(1, 2, "op") },
