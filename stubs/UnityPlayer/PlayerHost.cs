@@ -183,12 +183,6 @@ public class PlayerHost
 
     public static Type FindType(string name)
     {
-        foreach (Assembly assembly in new[] { typeof(Game).Assembly, typeof(GameObject).Assembly, typeof(SteamManager).Assembly })
-        {
-            Type type = assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t));
-            if (type != null)
-                return type;
-        }
-        throw new ArgumentException("no component named " + name);
+        return EngineHost.FindComponentType(name) ?? throw new ArgumentException("no component named " + name);
     }
 }

@@ -19,19 +19,7 @@ public class MultiplayerTests
 
         public Player(string steamDir, string id, string name, string args = "")
         {
-            var info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UnityPlayer.exe") + "\" " + args)
-            {
-                UseShellExecute = false,
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            info.EnvironmentVariables["UNITYPLAYER_ASSETS"] = StartRun.Assets();
-            info.EnvironmentVariables["UNITYPLAYER_USERDIR"] = StartRun.NewFolder();
-            info.EnvironmentVariables["STEAM_STANDIN_DIR"] = steamDir;
-            info.EnvironmentVariables["STEAM_STANDIN_USERID"] = id;
-            info.EnvironmentVariables["STEAM_STANDIN_NAME"] = name;
-            m_process = Process.Start(info);
+            m_process = Process.Start(StartRun.StartInfo(null, steamDir, id, name, args));
             m_process.OutputDataReceived += (s, e) => { lock (m_output) m_output.AppendLine(e.Data); };
             m_process.ErrorDataReceived += (s, e) => { lock (m_output) m_output.AppendLine(e.Data); };
             m_process.BeginOutputReadLine();

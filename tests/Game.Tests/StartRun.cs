@@ -19,7 +19,8 @@ public static class StartRun
         return dir;
     }
 
-    public static string Run(string script, string userDir = null, string steamDir = null, string steamUser = null, string args = "")
+    /// <summary>How the README starts a copy: its own user folder (new unless given) on the Steam folder given (new unless given).</summary>
+    public static ProcessStartInfo StartInfo(string userDir = null, string steamDir = null, string steamUser = null, string steamName = null, string args = "")
     {
         var info = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UnityPlayer.exe") + "\" " + args)
         {
@@ -33,7 +34,14 @@ public static class StartRun
         info.EnvironmentVariables["STEAM_STANDIN_DIR"] = steamDir ?? NewFolder();
         if (steamUser != null)
             info.EnvironmentVariables["STEAM_STANDIN_USERID"] = steamUser;
-        using (Process process = Process.Start(info))
+        if (steamName != null)
+            info.EnvironmentVariables["STEAM_STANDIN_NAME"] = steamName;
+        return info;
+    }
+
+    public static string Run(string script, string userDir = null, string steamDir = null, string steamUser = null, string args = "")
+    {
+        using (Process process = Process.Start(StartInfo(userDir, steamDir, steamUser, null, args)))
         {
             var error = process.StandardError.ReadToEndAsync();
             process.StandardInput.Write(script);

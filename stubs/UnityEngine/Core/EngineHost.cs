@@ -32,5 +32,8 @@ namespace UnityEngine
 
         // Live objects, active or not (no prefabs): roots in scene order, each followed by its children depth first.
         public static IEnumerable<GameObject> AllObjects => Engine.LiveObjects();
+
+        // The component type of that simple name, as scene and bundle lists name them; null when there is none.
+        public static Type FindComponentType(string name) => Serialization.FindType(name, typeof(Component));
     }
 }
