@@ -12,7 +12,7 @@ namespace Steamworks
         /// <summary>True once Shutdown has run, until the next Init.</summary>
         public static bool IsShutdown { get; private set; }
 
-        /// <summary>The client always runs here: Init reads the settings and signs the user in on this machine.</summary>
+        /// <summary>The client runs from Init to Shutdown: Init reads the settings and signs the user in on this machine.</summary>
         public static bool Init()
         {
             if (!s_running)
@@ -26,7 +26,7 @@ namespace Steamworks
 
         public static bool IsSteamRunning()
         {
-            return true;
+            return s_running;
         }
 
         public static void Shutdown()

@@ -67,7 +67,7 @@ namespace Steamworks
 
         public static bool BLoggedOn()
         {
-            return true;
+            return SteamAPI.IsSteamRunning();
         }
 
         /// <summary>Encrypted app tickets are refused: the call result answers a failure.</summary>

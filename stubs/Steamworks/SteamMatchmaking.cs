@@ -142,20 +142,12 @@ namespace Steamworks
 
         public static bool SetLobbyType(CSteamID steamIDLobby, ELobbyType eLobbyType)
         {
-            ELobbyType type;
-            int max;
-            bool joinable;
-            ReadMeta(steamIDLobby, out type, out max, out joinable);
-            return WriteMeta(steamIDLobby, eLobbyType, max, joinable);
+            return WriteMeta(steamIDLobby, eLobbyType, null);
         }
 
         public static bool SetLobbyJoinable(CSteamID steamIDLobby, bool bLobbyJoinable)
         {
-            ELobbyType type;
-            int max;
-            bool joinable;
-            ReadMeta(steamIDLobby, out type, out max, out joinable);
-            return WriteMeta(steamIDLobby, type, max, bLobbyJoinable);
+            return WriteMeta(steamIDLobby, null, bLobbyJoinable);
         }
 
         /// <summary>Removes the local member; an owner hands the lobby to a remaining member, and the last one out removes it.</summary>
@@ -215,13 +207,18 @@ namespace Steamworks
             joinable = parts[2] == "1";
         }
 
-        private static bool WriteMeta(CSteamID lobby, ELobbyType type, int max, bool joinable)
+        /// <summary>Only the owner may change the type or whether the lobby can be joined; a null keeps what the meta file holds.</summary>
+        private static bool WriteMeta(CSteamID lobby, ELobbyType? newType, bool? newJoinable)
         {
             if (GetLobbyOwner(lobby).m_SteamID != Store.UserID)
             {
                 return false;
             }
-            Store.WriteText(Path.Combine(LobbyDir(lobby), "meta"), MetaText(type, max, joinable));
+            ELobbyType type;
+            int max;
+            bool joinable;
+            ReadMeta(lobby, out type, out max, out joinable);
+            Store.WriteText(Path.Combine(LobbyDir(lobby), "meta"), MetaText(newType ?? type, max, newJoinable ?? joinable));
             return true;
         }
     }

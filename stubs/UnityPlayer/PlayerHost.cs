@@ -28,13 +28,13 @@ public class PlayerHost
     }
 
     /// <summary>Sets the paths and the scene lists, then loads the first scene and runs its first frame.</summary>
-    public static void Boot(string dataPath, string userPath, string firstScene = FirstScene)
+    public static void Boot(string dataPath, string userPath)
     {
         EngineHost.Reset();
         Directory.CreateDirectory(userPath);
         EngineHost.SetPaths(dataPath, userPath);
         EngineHost.SceneList = SceneList;
-        UnityEngine.SceneManagement.SceneManager.LoadScene(firstScene);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(FirstScene);
         EngineHost.Frame();
     }
 

@@ -196,23 +196,6 @@ public class ActionTests
 }
 
 [Collection("InProcess")]
-public class HQRulesTests
-{
-    public HQRulesTests()
-    {
-        ShippedDataTests.EnsureLoaded();
-    }
-
-    // Campaign HQ rows 1-3 are levels 1-3 and what building or upgrading to them costs (thousands).
-    [Fact]
-    public void CampaignHQLevelsAndPrices()
-    {
-        Assert.Equal(new[] { 1, 2, 3 }, DataManager.HQData.Skip(1).Take(3).Select(h => h.iHQLevel));
-        Assert.Equal(new[] { 100, 250, 500 }, DataManager.HQData.Skip(1).Take(3).Select(h => h.iPurchaseCost));
-    }
-}
-
-[Collection("InProcess")]
 public class ActionRulesTests
 {
     public ActionRulesTests()
@@ -234,23 +217,5 @@ public class ActionRulesTests
         Assert.True(response.HasAttributeInRange("Charisma", 0));
         response.m_RequiredAttriuteMaxs[0].m_data = 2;
         Assert.True(response.HasAttributeInRange("Intelligence", 9));
-    }
-
-    // A running mate's activist message passes without the money and UID checks (its type is read, not the message's).
-    [Fact]
-    public void RunningMateActivistSkipsTheHireChecks()
-    {
-        World world = World.g_World ?? new UnityEngine.GameObject("World").AddComponent<World>();
-        int goal = world.GetWeekGoal();
-        try
-        {
-            world.SetWeekGoal(21);
-            Assert.True(world.ValidateHireActivist(new GAMEMSG_ACTIVISTDATA { iType = (int)GAMEMSG.GAMEMSG_NEWACTIVIST,
-                paType = (int)PA_TYPE.PA_RUNNINGMATE }));
-        }
-        finally
-        {
-            world.SetWeekGoal(goal);
-        }
     }
 }

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
-using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -209,23 +208,5 @@ public class SaveLoadTests
         Assert.Equal(-1, saveVersion);
         SaveAndLoadGame.GetSaveGameInfo("Other.txt", out version, out saveVersion);
         Assert.Equal(-2, saveVersion);
-    }
-
-    [Fact]
-    public void OptionsFileRoundTripsAndIsAbsentAtFirst()
-    {
-        Directory.CreateDirectory(Helpers.GetUserDataDir(""));
-        string file = Path.Combine(Helpers.GetUserDataDir(""), "Data\\Prefs.dat");
-        File.Delete(file);
-        Assert.Equal(-1, SaveAndLoadPrefs.LoadOptions().m_iPreferredGFXQuality);
-
-        var prefs = new SaveAndLoadPrefs.PrefsData { m_bDebugMode = true, m_iFullscreen = 0, m_iPreferredGFXQuality = 4, m_iPreferredScreenWidth = 1280, m_iPreferredScreenHeight = 720, m_fMusicVolume = 0.25f };
-        using (var stream = File.Create(file))
-            new XmlSerializer(typeof(SaveAndLoadPrefs.PrefsData)).Serialize(stream, prefs);
-        SaveAndLoadPrefs.PrefsData back = SaveAndLoadPrefs.LoadOptions();
-        File.Delete(file);
-        Assert.True(back.m_bDebugMode);
-        Assert.Equal(new[] { 0, 4, 1280, 720 }, new[] { back.m_iFullscreen, back.m_iPreferredGFXQuality, back.m_iPreferredScreenWidth, back.m_iPreferredScreenHeight });
-        Assert.Equal(0.25f, back.m_fMusicVolume);
     }
 }

@@ -63,8 +63,7 @@ namespace UnityEngine
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
-            Vector3 p = transform.position;
-            Vector3 local = Rotate(transform.rotation, new Vector3(position.x - p.x, position.y - p.y, position.z - p.z), true);
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
             float k = PixelsPerUnitAtDepthOne();
             return new Vector3(Screen.width / 2f + local.x / local.z * k, Screen.height / 2f + local.y / local.z * k, local.z);
         }
@@ -74,9 +73,7 @@ namespace UnityEngine
         {
             float k = PixelsPerUnitAtDepthOne();
             Vector3 local = new Vector3((position.x - Screen.width / 2f) / k * position.z, (position.y - Screen.height / 2f) / k * position.z, position.z);
-            Vector3 d = Rotate(transform.rotation, local, false);
-            Vector3 p = transform.position;
-            return new Vector3(p.x + d.x, p.y + d.y, p.z + d.z);
+            return transform.position + transform.rotation * local;
         }
 
         public Ray ScreenPointToRay(Vector3 position)
@@ -87,15 +84,6 @@ namespace UnityEngine
         }
 
         float PixelsPerUnitAtDepthOne() => (float)(Screen.height / 2f / Math.Tan(fieldOfView * Math.PI / 360.0));
-
-        // v rotated by q (or by its inverse).
-        static Vector3 Rotate(Quaternion q, Vector3 v, bool inverse)
-        {
-            float x = inverse ? -q.x : q.x, y = inverse ? -q.y : q.y, z = inverse ? -q.z : q.z, w = q.w;
-            // t = 2 * cross(q.xyz, v); v' = v + w * t + cross(q.xyz, t)
-            float tx = 2f * (y * v.z - z * v.y), ty = 2f * (z * v.x - x * v.z), tz = 2f * (x * v.y - y * v.x);
-            return new Vector3(v.x + w * tx + (y * tz - z * ty), v.y + w * ty + (z * tx - x * tz), v.z + w * tz + (x * ty - y * tx));
-        }
     }
 
     // Editor drawing aids: nothing is drawn.

@@ -12,12 +12,10 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> m_calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { m_calls.Add(call); }
-        public void RemoveListener(UnityAction call) { m_calls.Remove(call); }
-        public void RemoveAllListeners() { m_calls.Clear(); }
 
         public void Invoke()
         {
-            // A copy, so a listener may add or remove listeners while the event runs.
+            // A copy, so a listener may add listeners while the event runs.
             foreach (UnityAction call in m_calls.ToArray())
                 call();
         }
@@ -28,8 +26,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> m_calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { m_calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { m_calls.Remove(call); }
-        public void RemoveAllListeners() { m_calls.Clear(); }
 
         public void Invoke(T0 arg0)
         {

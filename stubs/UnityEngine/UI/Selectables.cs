@@ -93,10 +93,6 @@ namespace UnityEngine.UI
 
         public UnityEvent<float> onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
 
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value, false); } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value, false); } }
-        public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; Set(m_Value, false); } }
-
         public float value { get => m_Value; set => Set(value, true); }
 
         public void SetValueWithoutNotify(float input) { Set(input, false); }
