@@ -65,7 +65,9 @@ public class PlayerHost
             return true;
         switch (words[0])
         {
-            case "click": Click(words[1], words.Skip(2).ToArray()); return Frames(1);
+            case "click":   // the path may hold spaces; it ends with the first word that holds a '.'
+                int end = Array.FindIndex(words, 1, w => w.Contains("."));
+                Click(string.Join(" ", words, 1, end), words.Skip(end + 1).ToArray()); return Frames(1);
             case "key": return Key(words[1]);
             case "wait": return Frames(int.Parse(words[1]));
             case "until": return Until(words[1]);

@@ -33,9 +33,11 @@ public class ActionTests
             + "click FundraisingPopup.onClickButton_RaiseFunds\nwait 2\nscreen\nclick FundraisingPopup.onClickButton_Cancel\n"
             + string.Concat(Enumerable.Repeat("click MainGameWnd.onRightClick_Fundraiser\n", 3)) + "wait 2\nscreen\n"
             + "click MainGameWnd.onRightClick_Fundraiser\nwait 2\nscreen\nquit\n");
-        Assert.Contains("m_FundsRaisedText: $10,000", output);
-        // 12 stamina: four fundraisers of 3; the fifth is refused.
-        Assert.Equal(new[] { "$3,010K", "$3,040K", "$3,040K" }, Funds(output));
+        Assert.Contains("m_FundsRaisedText: $175,000", output);
+        // the popup shows the state's wealth as the map's state panel does
+        Assert.Matches(@"m_StateInfoValue: 27%\s*/ \$600,000K", output);
+        // 12 stamina: four fundraisers of 3, each 10% below the first; the fifth is refused.
+        Assert.Equal(new[] { "$3,175K", "$3,594K", "$3,594K" }, Funds(output));
     }
 
     [Fact]

@@ -59,7 +59,7 @@ public class InfoScreenTests
             "click WeeklyNewsWnd.onClickDoneBtn\nwait 22\nscreen\nclick MainGameWnd.onClickButton_NextTurn\nwait 100\n" +
             "click HelpPopup.OnDoneButton\nwait 2\nclick MainGameWnd.onClickButton_News\nwait 2\nclick WeeklyNewsWnd.onClickWeekBtn_Left\nwait 1\nscreen\n");
         Assert.Contains("NewsWrapupWnd(Clone)/m_ParagraphTitle: First Fundraiser", output);
-        Assert.Contains("NewsWrapupWnd(Clone)/m_ParagraphText: Ann Able holds a first fundraiser in Alpha and raises $10K.", output);
+        Assert.Contains("NewsWrapupWnd(Clone)/m_ParagraphText: Ann Able holds a first fundraiser in Alpha and raises $175K.", output);
         Assert.Contains("NewsTicker/Headline(Clone): \t\t\tFirst Fundraiser", output);
         Assert.Contains("Ann Able was seen eating pie at a diner while Bob Baker ordered a salad.", output);
         Assert.Contains("NewsWrapupWnd(Clone)/m_CurrentWeekText: Week 1", output.Substring(output.LastIndexOf("Week 2/21")));
@@ -70,8 +70,11 @@ public class InfoScreenTests
     {
         string output = OnMap("click CState.RollOverState\nwait 1\nscreen\nclick CPMGamePiece.Select\nwait 1\nscreen\n");
         Assert.Contains("SelectedObjectPanel/m_ObjectName: Alpha", output);
-        Assert.Contains("SelectedObjectPanel/m_StateInfo_FundsText: $2,000K", output);
-        Assert.Contains("SelectedObjectPanel/m_ObjectName: Campaign Office", output);
+        Assert.Contains("SelectedObjectPanel/m_StateInfoPanel/m_StateInfo_FundsText: $600,000K", output);
+        // the headquarters' panel replaces the state's
+        string hq = output.Substring(output.IndexOf("m_ObjectName: Alpha"));
+        Assert.Contains("SelectedObjectPanel/m_ObjectName: Campaign Office", hq);
+        Assert.DoesNotContain("m_StateInfoPanel", hq);
     }
 
     [Fact]

@@ -67,13 +67,13 @@ public class SaveLoadTests
             "until MainGameWnd\nscreen\nclick MainGameWnd.onClickButton_Options\nclick OptionsPopup.onClickButton_MainMenu\nscreen\n" +
             "click MessageBox.OnPressYes\nuntil TitleScreenWnd\nscreen\nquit\n");
         Assert.Contains("MessageBoxPopup(Clone)/m_message: Do you wish to overwrite this existing save file?", output);
-        int saved = output.IndexOf(Funds + "$3,020K");
+        int saved = output.IndexOf(Funds + "$3,332K");
         Assert.True(saved > 0);
-        Assert.True(output.IndexOf(Funds + "$3,010K", saved) > saved);
+        Assert.True(output.IndexOf(Funds + "$3,175K", saved) > saved);
         // the loaded game is built on the newly loaded map, so its report popup stays
         Assert.True(output.IndexOf("QuarterlyReportPopup(Clone)/m_HeadlineText", saved) > saved);
         Assert.Contains("MessageBoxPopup(Clone)/m_title: Return to Title", output);
-        Assert.EndsWith("Canvas/TitleScreen/m_VersionString: 1.0", output.Trim());
+        Assert.True(output.IndexOf("Canvas/TitleScreen/m_VersionString: 1.0", output.IndexOf("m_title: Return to Title")) > 0);
     }
 
     [Fact]
@@ -93,7 +93,7 @@ public class SaveLoadTests
         Assert.DoesNotContain("notes", load);
         Assert.Contains("SerializationException", load);
         Assert.Contains("LoadGamePopup(Clone)/m_saveFileName: [Old]", load);
-        Assert.Contains(Funds + "$3,010K", load);
+        Assert.Contains(Funds + "$3,175K", load);
         string delete = StartRun.Run("until TitleScreenWnd\nclick TitleScreenWnd.onClickButton_LoadGame\n" +
             "click ListboxManager.SelectEntry 0 True\nclick LoadGamePopup.onClickButton_Delete\nscreen\nclick MessageBox.OnPressYes\nquit\n", user);
         Assert.Contains("MessageBoxPopup(Clone)/m_message: Do you wish to delete the save Camp?", delete);
