@@ -494,7 +494,7 @@ public class CompPlayer : MonoBehaviour {
     }
     /// <summary>
     /// Picks a state for an activist of the given type. Smear merchants return -1 when no opponent
-    /// activist is found. Other types scan every state, and int.MaxValue comes back when no state
+    /// activist is found. Other types scan every state, and state 0 comes back when no state
     /// scores above 0.
     /// </summary>
     public int AIFindTargetStateForOperative(CPlayerInfo pPlayer, int ulOperative){

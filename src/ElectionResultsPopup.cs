@@ -84,6 +84,7 @@ public class ElectionResultsPopup : MonoBehaviour
 		// Achievements are only granted for a player win outside simulation mode.
 		if (electoralWinningParty == playerParty && !Game.g_game.isSimulationMode)
 		{
+			MPAdapter.GetInstance().IncrementStat(NetStats.Enum.WINS, 1);
 			if (electoralWinningParty == (int)PartyCategories.PARTY_REPUBLICAN)
 			{
 				MPAdapter.GetInstance().UnlockAchievement(Achievements.Enum.REPUBLICAN_VICTORY);

@@ -84,7 +84,7 @@ public class FundraisingPopup : MonoBehaviour
         m_StateInfoValue.text = "";
         m_StateInfoValue.text += (int)m_player.GetEnthusiasmInState(m_state.GetStateID());
         m_StateInfoValue.text += "%\r\n";
-        m_StateInfoValue.text += Helpers.FormatMoneyToString(g_FundraisingPopup.m_state.GetWealth(), true);
+        m_StateInfoValue.text += Helpers.FormatMoneyToString(g_FundraisingPopup.m_state.GetWealth() * 1000, true);
         m_StateInfoValue.text += "\r\n";
     }
 

@@ -854,6 +854,7 @@ public class Game : MonoBehaviour
 			g_setupData.playerSettings[(int)PlayerNum.PLAYER_TWO] = p2;
 		}
 
+		m_abRequestedNewWeek = new bool[2];
 		World.g_World.StartGame(g_setupData, loadedFromSaveFile, saveData);
 		g_bGameInProgress = true;
 	}
@@ -1003,11 +1004,6 @@ public class Game : MonoBehaviour
 					case (int)GameMsgTypes.GAMEMSG_INITINTERVIEW:
 						GAMEMSG_INTERVIEWSETUPDATA interviewData = (GAMEMSG_INTERVIEWSETUPDATA) msg;
 						World.g_World.SpawnInterview(interviewData);
-						bReturn = true;
-						break;
-					case (int)GameMsgTypes.GAMEMSG_INTERVIEWRESPONSE:
-						GAMEMSG_INTERVIEWRESPONSEDATA responseData = (GAMEMSG_INTERVIEWRESPONSEDATA)msg;
-						World.g_World.ApplyResponse(InterviewWnd.m_Interview.GetResponse(responseData.szResponse), responseData.ulPlayerID, responseData.ulStateID);
 						bReturn = true;
 						break;
 					case (int)GameMsgTypes.GAMEMSG_NEWACTIVIST:

@@ -423,6 +423,7 @@ public class InterviewWnd : MonoBehaviour
         m_AnswerBG.SetActive(false);
 
         HandleResponse(response, (int)m_ulAttendee);
+        World.g_World.ApplyResponse( response, (int) m_ulAttendee );
 
         pollCurrentData = World.g_World.GetPointSnapshot(m_ulAttendee);
 

@@ -301,8 +301,8 @@ public class MPAdapter : MonoBehaviour
 
         Game.g_setupData = new GameSetupData();
 
-        SetHostID(lobbyID);
-        JoinGame(false);
+        // The join waits until this player's own copy of the leave has quit the lobby it held.
+        Game.g_game.DelayFunctionUntil(() => { SetHostID(lobbyID); JoinGame(false); }, () => !GetLobbyID().IsValid());
 
         if (!Helpers.IsSceneLoaded("NewGameScene"))
         {
@@ -485,6 +485,7 @@ public class MPAdapter : MonoBehaviour
         {
             NetTimeslice();
             RecvGameplayData(elapsedTime);
+            UpdateTimeInGame(elapsedTime);
         }
     }
 
@@ -816,6 +817,10 @@ public class MPAdapter : MonoBehaviour
             if (netWrapper.ReadP2PPacket(ref messageBlockHolder.messageBlock, packetSize, ref messageBlockHolder.messageLength, ref messageBlockHolder.sender))
             {                
                 HandleMessage(messageBlockHolder);
+                // What follows the start needs the map scene, which loads at the end of this frame.
+                messageBlockHolder.messagePos = 0;
+                if (MessageTranscoder.GetMessageType(messageBlockHolder) == MultiplayerMsgIDs.MP_MSG_START_GAME)
+                    break;
             }
         }
     }

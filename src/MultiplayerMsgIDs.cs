@@ -1,5 +1,5 @@
 /// <summary>
-/// Implicit values 0 to 12; inserting one renumbers later codes, but MP_MSG_CUSTOM_MSG stays at
+/// Implicit values 0 to 13; inserting one renumbers later codes, but MP_MSG_CUSTOM_MSG stays at
 /// 255.
 /// </summary>
 public enum MultiplayerMsgIDs

@@ -147,10 +147,8 @@ public static class SaveAndLoadPrefs
 
         Helpers.SetAntiAliasing(settingsData.m_iAntiAliasing == 1);
         Helpers.SetMotionBlur(settingsData.m_iMotionBlur == 1);
-        if (settingsData.m_iPreferredGFXQuality != -1)
-            QualitySettings.SetQualityLevel(settingsData.m_iPreferredGFXQuality);
-        if (settingsData.m_iPreferredScreenWidth > 0 && settingsData.m_iPreferredScreenHeight > 0)
-            Screen.SetResolution(settingsData.m_iPreferredScreenWidth, settingsData.m_iPreferredScreenHeight, wantsFullscreen);
+        QualitySettings.SetQualityLevel(settingsData.m_iPreferredGFXQuality);
+        Screen.SetResolution(settingsData.m_iPreferredScreenWidth, settingsData.m_iPreferredScreenHeight, wantsFullscreen);
         MusicSystem.SetGlobalVolume(settingsData.m_fMusicVolume);
         SoundSystem.SetGlobalVolume(settingsData.m_fSFXVolume);
         Game.g_game.SetDebugMode(settingsData.m_bDebugMode);

@@ -42,7 +42,7 @@ public class TownHallEvent : MapEvent
     public override void CreateIcon()
     {
         isActive = true;
-        World.g_World.CreateTownHallIcon(GetTargetState(), GetTriggeringTurn());
+        World.g_World.CreateTownHallIcon(GetTargetState(), GetTriggeringTurn(), GetTargetPlayer());
     }
     public override void DestroyIcon()
     {

@@ -2264,6 +2264,7 @@ public class World : MonoBehaviour
             player.GetPlayerType() != (Int32)PLAYERTYPES.PLAYERTYPE_AI)
         {
             MPAdapter.GetInstance().UnlockAchievement(Achievements.Enum.ATTACKOPPONENT);
+            MPAdapter.GetInstance().IncrementStat(NetStats.Enum.ATTACKADS, 1);
         }
 
         if ( msgData.shouldAddToNews == true )
@@ -3179,7 +3180,7 @@ public class World : MonoBehaviour
         int iState = dataIn.iState;
         int iAttendingPlayer = dataIn.iAttendingPlayer;
 
-        TownHallEvent townHall = (TownHallEvent)m_mapEvents.Find(x => x.GetEventType() == MapEventType.TownHall && x.GetTargetState() == iState && x.GetTargetPlayer() == iAttendingPlayer && x.CheckIfActive(dataIn.iTurnNum));
+        TownHallEvent townHall = FindTownHallEvent(iState, dataIn.iTurnNum, iAttendingPlayer);
         if (townHall == null)
         {
             return;
@@ -3252,9 +3253,9 @@ public class World : MonoBehaviour
         townHall.DestroyIcon();
     }
 
-    public void CreateTownHallIcon(int iStateID, int turnNum=Int32.MaxValue)
+    public void CreateTownHallIcon(int iStateID, int turnNum=Int32.MaxValue, int targetPlayer=Int32.MaxValue)
     {
-        TownHallEvent townHall = FindTownHallEvent(iStateID, turnNum);
+        TownHallEvent townHall = FindTownHallEvent(iStateID, turnNum, targetPlayer);
         if (townHall == null)
         {
             return;
@@ -3301,7 +3302,7 @@ public class World : MonoBehaviour
         Game.g_game.RemoveIcon(townHall.strIconUID);
     }
 
-    public TownHallEvent FindTownHallEvent(int iStateID, Int32 turnNum=Int32.MaxValue)
+    public TownHallEvent FindTownHallEvent(int iStateID, Int32 turnNum=Int32.MaxValue, Int32 targetPlayer=Int32.MaxValue)
     {
         if (turnNum == Int32.MaxValue)
         {
@@ -3312,6 +3313,7 @@ public class World : MonoBehaviour
         {
             if (m_mapEvents[i].GetEventType() == MapEventType.TownHall &&
                 m_mapEvents[i].GetTargetState() == iStateID &&
+                (targetPlayer == Int32.MaxValue || m_mapEvents[i].GetTargetPlayer() == targetPlayer) &&
                 m_mapEvents[i].CheckIfActive(turnNum))
             {
                 // it's a match

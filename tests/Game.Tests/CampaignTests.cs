@@ -34,11 +34,13 @@ public class CampaignTests
     }
 
     // The week advances only when both players asked for it: the opponent's finished turn alone doesn't move it,
-    // the player's click then does.
+    // the player's click then does. A click in an earlier game, left for the title, doesn't count.
     [Fact]
     public void WeekAdvancesOnlyWhenBothPlayersAsked()
     {
-        string output = StartRun.Run(Map + "wait 300\nscreen\n" + NextWeek + "screen\nquit\n");
+        string output = StartRun.Run(Map + "click MainGameWnd.onClickButton_NextTurn\nkey Escape\nwait 2\nclick OptionsPopup.onClickButton_MainMenu\n"
+            + "wait 2\nclick MessageBox.OnPressYes\nuntil TitleScreenWnd\nclick TitleScreenWnd.onClickButton_PlayGame\n" + Setup
+            + "wait 300\nscreen\n" + NextWeek + "screen\nquit\n");
         Assert.Contains("m_CurrentWeek: Week 1/21", output);
         Assert.Contains("m_CurrentWeek: Week 2/21", output);
         // the home HQ paid its weekly income
@@ -96,6 +98,8 @@ public class CampaignTests
         // paused: the same week after 300 frames
         Assert.Equal(weeks[0], weeks[1]);
         Assert.Contains("ElectionResultsPopup(Clone)/m_headerText:", output);
+        // Both players' town halls in one state and week get an icon each, and each icon is removed.
+        Assert.DoesNotContain("RemovePiece with null", output);
         Assert.Contains("Canvas/TitleScreen/m_VersionString: 1.0", output);
         Assert.DoesNotContain("Exception", output);
     }

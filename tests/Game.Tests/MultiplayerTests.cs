@@ -69,13 +69,13 @@ public class MultiplayerTests
 
     const string Host = "1001", Guest = "1002";
 
-    static void CreateLobby(Player host, bool isPrivate = false)
+    static void CreateLobby(Player host, bool isPrivate = false, string name = "Alice")
     {
         host.Send("until TitleScreenWnd", "click TitleScreenWnd.onClickButton_Multiplayer", "until LobbySelectionWnd", "click LobbySelectionWnd.onClickButton_Create");
         if (isPrivate)
             host.Send("click NewGameScreenController.OnClickPrivateGame", "click InputField.set_text secret");
         host.Send("click NewGameScreenController.OnNextButton", "click NewGameScreenController.OnNextButton", "click NewGameScreenController.OnNextButton", "until LobbyWnd");
-        host.WaitFor("Lobby/m_hostNameText: Alice");
+        host.WaitFor("Lobby/m_hostNameText: " + name);
     }
 
     static void ListAndJoin(Player guest, Player host)
@@ -139,16 +139,17 @@ public class MultiplayerTests
     {
         host.Send("click LobbyWnd.onClickButton_Ready");
         guest.Send("click LobbyWnd.onClickButton_Ready");
-        // Start does nothing until both ready flags have come back to the host.
+        // Start does nothing until both ready flags have come back to the host. The guest runs no frames meanwhile, so
+        // it reads the start and the host's first map pieces together.
         for (int i = 0; i < 150 && !host.Since().Contains("m_CurrentWeek"); i++)
         {
             host.Send("click LobbyWnd.onClickButton_Start", "wait 5", "screen");
-            guest.Send("wait 5");
             Thread.Sleep(200);
         }
         guest.Send("until MainGameWnd");
         Assert.Contains("Week 1/", host.WaitFor("m_CurrentWeek: .*", guest));
         Assert.Contains("Week 1/", guest.WaitFor("m_CurrentWeek: .*", host));
+        Assert.DoesNotContain("Exception", guest.Since());
     }
 
     [Fact]
@@ -248,6 +249,34 @@ public class MultiplayerTests
                 guest.Send("click MessageBox.OnPressYes");
                 ChooseCandidate(guest, host);
             }
+        }
+    }
+
+    // Bob, a guest in Alice's lobby, accepts Carol's invite: he ends up in Carol's lobby only, and Alice is told.
+    [Fact]
+    public void AcceptingAnInviteLeavesTheOldLobbyForTheInvitingOne()
+    {
+        string steam = StartRun.NewFolder();
+        using (var host = new Player(steam, Host, "Alice"))
+        using (var guest = new Player(steam, Guest, "Bob"))
+        using (var inviter = new Player(steam, "1003", "Carol"))
+        {
+            CreateLobby(host);
+            ListAndJoin(guest, host);
+            ChooseCandidate(guest, host);
+            CreateLobby(inviter, false, "Carol");
+            guest.Mark();
+            inviter.Send("click LobbyWnd.onClickButton_Invite");
+            guest.WaitFor("m_message: Carol invites you to a game.", host);
+            guest.Send("click MessageBox.OnPressYes");
+            guest.WaitFor("Select Your Candidate", inviter);
+            guest.Send("click NewGameScreenController.OnNextButton");
+            guest.WaitFor("Lobby/m_hostNameText: Carol", inviter);
+            inviter.WaitFor("Lobby/m_guestCandidateText: Bob Baker", guest);
+            host.WaitFor("m_message: The other player left the game.", guest);
+            Assert.Equal(new[] { "1001", "1002,1003" }, Directory.GetDirectories(Path.Combine(steam, "lobbies"))
+                .Select(lobby => string.Join(",", Directory.GetFileSystemEntries(Path.Combine(lobby, "members")).Select(Path.GetFileName).OrderBy(id => id)))
+                .OrderBy(ids => ids));
         }
     }
 }

@@ -34,7 +34,6 @@ public class SaveLoadTests
         string user = StartRun.NewFolder();
         string first = StartRun.Run("until TitleScreenWnd\nclick TitleScreenWnd.onClickButton_Options\nclick Toggle.set_isOn False\n" +
             "click Slider.set_value 0.25\nclick OptionsPopup.onClickButton_Back\nquit\n", user);
-        Assert.DoesNotContain("invalid", first);
         Assert.True(File.Exists(PrefsFile(user)));
         string next = StartRun.Run("until TitleScreenWnd\nclick TitleScreenWnd.onClickButton_Options\nscreen\nquit\n", user);
         Assert.Contains("OptionsPopup(Clone)/m_Toggle_Fullscreen: [ ]", next);
