@@ -11,6 +11,9 @@ public class CampaignTests
         + "click NewGameScreenController.OnNextButton\nwait 2\nclick NewGameScreenController.OnNextButton\nwait 2\n"
         + "click NewGameScreenController.OnNextButton\nuntil MainGameWnd\nwait 10\n";
     const string Map = "until TitleScreenWnd\nclick TitleScreenWnd.onClickButton_PlayGame\n" + Setup;
+    // From the map back to the title, then a new game.
+    const string NewGameFromTheMap = "key Escape\nwait 2\nclick OptionsPopup.onClickButton_MainMenu\nwait 2\nclick MessageBox.OnPressYes\n"
+        + "until TitleScreenWnd\nclick TitleScreenWnd.onClickButton_PlayGame\n" + Setup;
     const string NextWeek = "click MainGameWnd.onClickButton_NextTurn\nwait 150\n";
     const string Results = "until ElectionResultsPopup\nscreen\nclick ElectionResultsPopup.OnMainMenuButton\nuntil TitleScreenWnd\nscreen\nquit\n";
 
@@ -38,9 +41,8 @@ public class CampaignTests
     [Fact]
     public void WeekAdvancesOnlyWhenBothPlayersAsked()
     {
-        string output = StartRun.Run(Map + "click MainGameWnd.onClickButton_NextTurn\nkey Escape\nwait 2\nclick OptionsPopup.onClickButton_MainMenu\n"
-            + "wait 2\nclick MessageBox.OnPressYes\nuntil TitleScreenWnd\nclick TitleScreenWnd.onClickButton_PlayGame\n" + Setup
-            + "wait 300\nscreen\n" + NextWeek + "screen\nquit\n");
+        string output = StartRun.Run(Map + "click MainGameWnd.onClickButton_NextTurn\n" + NewGameFromTheMap + "wait 300\nscreen\n" + NextWeek
+            + "screen\nquit\n");
         Assert.Contains("m_CurrentWeek: Week 1/21", output);
         Assert.Contains("m_CurrentWeek: Week 2/21", output);
         // the home HQ paid its weekly income
@@ -80,8 +82,7 @@ public class CampaignTests
     public void StaminaGainedInACampaignDoesNotCarryIntoTheNext()
     {
         string details = "click MainGameWnd.onClickButton_PlayerCandidateInfo\nwait 2\nscreen\n";
-        string output = StartRun.Run(Map + Weeks(5) + details + "key Escape\nwait 2\nclick OptionsPopup.onClickButton_MainMenu\nwait 2\n"
-            + "click MessageBox.OnPressYes\nuntil TitleScreenWnd\nclick TitleScreenWnd.onClickButton_PlayGame\n" + Setup + details + "quit\n");
+        string output = StartRun.Run(Map + Weeks(5) + details + NewGameFromTheMap + details + "quit\n");
         string[] screens = output.Split(new[] { "CandidateDetailsPopup(Clone)/m_CandidateName: Ann Able" }, System.StringSplitOptions.None);
         Assert.Equal(3, screens.Length);
         Assert.Contains("Stamina: 13", screens[1]);
