@@ -321,8 +321,7 @@ public static class BobbleheadHelper
 	}
 
 	/// <summary>
-	/// m_isTemplate, m_hat, m_filePath and material textures are never copied, so m_hat stays null
-	/// in the result.
+	/// m_isTemplate, m_filePath and material textures are never copied.
 	/// </summary>
 	public static BobbleheadConfig CopyConfig(BobbleheadConfig config)
 	{
@@ -344,6 +343,7 @@ public static class BobbleheadHelper
 		result.m_eyeBrowRight = BobbleheadHelper.CopyComponent(config.m_eyeBrowRight);
 		result.m_facialHair = BobbleheadHelper.CopyComponent(config.m_facialHair);
 		result.m_prop = BobbleheadHelper.CopyComponent(config.m_prop);
+		result.m_hat = BobbleheadHelper.CopyComponent(config.m_hat);
 
 		result.m_materials = new BobbleheadMaterial[config.m_materials.Length];
 		for (int i = 0; i < config.m_materials.Length; i++)
@@ -356,8 +356,12 @@ public static class BobbleheadHelper
 
 	private static BobbleheadComponent CopyComponent(BobbleheadComponent component)
 	{
+		if (component == null)
+		{
+			return null;
+		}
 		BobbleheadComponent result = new BobbleheadComponent();
-		result.m_partname = string.Copy(component.m_partname);
+		result.m_partname = component.m_partname == null ? null : string.Copy(component.m_partname);
 		result.m_flipped = component.m_flipped;
 		result.m_leftRight = component.m_leftRight;
 		result.m_upDown = component.m_upDown;
