@@ -42,6 +42,18 @@ public class BobbleheadObject : MonoBehaviour
 
 	private BobbleheadConfig m_config;
 
+	private Vector3? m_headRootBase;
+
+	private void PlaceHeadRoot(BobbleheadPart head)
+	{
+		if (!m_headRootBase.HasValue)
+		{
+			m_headRootBase = m_headRoot.localPosition;
+		}
+		m_headRoot.localPosition = m_headRootBase.Value;
+		m_headRoot.position = head.m_locators[BobbleheadComponentType.Head].locator.position;
+	}
+
 	/// <summary>
 	/// Replacing the config rebuilds every part immediately.
 	/// </summary>
@@ -179,7 +191,7 @@ public class BobbleheadObject : MonoBehaviour
 			{
 				// The head root is moved to the head's own Head locator, so the head sits on its
 				// attachment point.
-				m_headRoot.position = component2.m_locators[BobbleheadComponentType.Head].locator.position;
+				PlaceHeadRoot(component2);
 			}
 			m_parts.Add(type, component2);
 			return component2;
@@ -292,6 +304,7 @@ public class BobbleheadObject : MonoBehaviour
 								else
 								{
 									Object.Destroy(item.Value.gameObject);
+									m_parts.Remove(item.Key);
 								}
 							}
 						}
@@ -323,7 +336,7 @@ public class BobbleheadObject : MonoBehaviour
 			bobbleheadPart2.UpdateColors();
 			if (type == BobbleheadComponentType.Head)
 			{
-				m_headRoot.position = bobbleheadPart2.m_locators[BobbleheadComponentType.Head].locator.position;
+				PlaceHeadRoot(bobbleheadPart2);
 			}
 		}
 	}
