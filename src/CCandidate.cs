@@ -145,6 +145,7 @@ public class CCandidateInfo
                 _m_issueStanceMap.Add("_MEDIABIAS", m_mediaBias);
                 _m_issueStanceMap.Add("_MINORITYAPPEAL", m_minorityAppeal);
                 _m_issueStanceMap.Add("_EXPERIENCE", m_experience);
+                hasLoadedIssuesMap = true;
             }
 
 
