@@ -161,7 +161,7 @@ public class CIssue
         // A slot still holding int.MaxValue counts as unset and falls back to the party default.
         if (m_stateImportanceMap.ContainsKey(stateID) && m_stateImportanceMap[stateID][partyID] != int.MaxValue)
         {
-            return m_stateImportanceMap[stateID][partyID];
+            return System.Math.Abs(m_stateImportanceMap[stateID][partyID]);
         }
         return GetDefaultImportance(partyID);
     }
