@@ -302,9 +302,9 @@ public class CMap : MonoBehaviour
     {
         // Add the click-state deselection
         var bgInteractable = bgPlane.GetComponent<Interactable> ();
-        // Replaces the event only when it already exists. An unset event is left as it is, so the
-        // AddListener below relies on the event being set beforehand.
-        if (bgInteractable.OnCursorClick != null) {
+        // Creates the event only when it is unset, so listeners that already exist are kept for
+        // the AddListener below.
+        if (bgInteractable.OnCursorClick == null) {
             bgInteractable.OnCursorClick = new UnityEvent ();
         }
 
@@ -465,6 +465,9 @@ public class CMap : MonoBehaviour
 
                 parentClickScript.OnCursorExit = new UnityEvent();
                 parentClickScript.OnCursorExit.AddListener( outlineGlow.Disable );
+				parentClickScript.OnCursorExit.AddListener (() => {
+					stateComponent.RolloffState ();
+				});
                 parentClickScript.OnCursorClick = new UnityEvent();
                 if( outlineExtensionGlow != null )
                 {
