@@ -35,7 +35,7 @@ public class CPMGamePiece : MonoBehaviour {
   /// </summary>
   private void Update(){
     if(m_fCurrentScaleTime < c_fScaleTime) {
-      m_fCurrentScaleTime += Time.deltaTime;
+      m_fCurrentScaleTime = Mathf.Min(m_fCurrentScaleTime + Time.deltaTime, c_fScaleTime);
       // Sine of the elapsed fraction times pi/2 eases out, fast at first and slow near the end.
       // Halfway through, at 0.05 s, the lerp weight is sin(pi/4), about 0.71.
       gameObject.transform.localScale = Vector3.Lerp(scaleAtAnimationStart, scaleAtAnimationEnd, Mathf.Sin((m_fCurrentScaleTime/c_fScaleTime) * (Mathf.PI / 2.0f)));
