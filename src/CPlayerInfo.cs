@@ -68,7 +68,10 @@ public class CPlayerInfo
 		}
 
 		//Reset the candidate's current state to their home state.
-		GetCandidate().m_iCurrentState = GetCandidate().m_homeState;
+		if (GetCandidate() != null)
+		{
+			GetCandidate().m_iCurrentState = GetCandidate().m_homeState;
+		}
 
 		// Set directly rather than adjusted, so starting money is not counted in m_lMoneyEarned.
 		SetMoney(lMoney);
@@ -103,7 +106,10 @@ public class CPlayerInfo
 		}
 
 		// Must run after SetCandidate, because max stamina is read from the candidate.
-		m_iCurrentStamina = GetMaxStamina();
+		if (GetCandidate() != null)
+		{
+			m_iCurrentStamina = GetMaxStamina();
+		}
 	}
 
 	public void SetPlayerAIController( CompPlayer aiController )
