@@ -22,7 +22,7 @@ public class CRandomEvent
 
     [XmlArray("Modifiers")]
     [XmlArrayItem("Modifier")]
-    public System.Collections.Generic.List<CModifier> m_listModifiers;
+    public System.Collections.Generic.List<CModifier> m_listModifiers = new System.Collections.Generic.List<CModifier>();
 
     /// <summary>
     /// Flags, triggering turn and target player are runtime-only and are not read from or written
