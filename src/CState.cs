@@ -62,7 +62,7 @@ public class CState :MonoBehaviour
 		{
 			// The extension mesh is shown only while it has a game piece as a child, and this is
 			// re-checked every frame.
-			if (m_pMeshExtension.GetComponentsInChildren<CPMGamePiece>().Length > 0)
+			if (m_pMeshExtension.GetComponentsInChildren<CPMGamePiece>(true).Length > 0)
 				m_pMeshExtension.gameObject.SetActive(true);
 			else
 				m_pMeshExtension.gameObject.SetActive(false);
@@ -783,9 +783,15 @@ public class CState :MonoBehaviour
 
 	public void AdjustIssueAdImportance(string issueID, int iPartyID, float fAdjustement)
 	{
-		// This call does not check for a null modifier, unlike the speech and issue-modifier
-		// versions.
-		World.g_World.GetIssueImportanceModifiersForState(GetStateID(), issueID, false).AdjustAdImportance(iPartyID, fAdjustement);
+		// A missing modifier is logged and skipped, like the speech and issue-modifier versions.
+		IssueImportanceModifiers issueMods = World.g_World.GetIssueImportanceModifiersForState(GetStateID(), issueID, false);
+		if (issueMods == null)
+		{
+			Debug.Log("WARNING: AdjustIssueAdImportance() couldn't find a issue modifier for " + issueID + " in state "
+				+ GetLongName());
+			return;
+		}
+		issueMods.AdjustAdImportance(iPartyID, fAdjustement);
 		ReCalcImportantIssues(iPartyID);
 		// Both players are marked dirty because any issue shift changes vote tallies for both
 		// sides.
@@ -795,7 +801,14 @@ public class CState :MonoBehaviour
 
 	public void AdjustIssueAdPosition(string issueID, int iPartyID, float fAdjustement)
 	{
-		World.g_World.GetIssueImportanceModifiersForState(GetStateID(), issueID, false).AdjustAdPosition(iPartyID, fAdjustement);
+		IssueImportanceModifiers issueMods = World.g_World.GetIssueImportanceModifiersForState(GetStateID(), issueID, false);
+		if (issueMods == null)
+		{
+			Debug.Log("WARNING: AdjustIssueAdPosition() couldn't find a issue modifier for " + issueID + " in state "
+				+ GetLongName());
+			return;
+		}
+		issueMods.AdjustAdPosition(iPartyID, fAdjustement);
 		ReCalcImportantIssues(iPartyID);
 		SetVoteInfoDirty(0);
 		SetVoteInfoDirty(1);
@@ -839,7 +852,14 @@ public class CState :MonoBehaviour
 	
 	public void AdjustIssueInterviewImportance(string issueID, int iPartyID, float fAdjustement)
 	{
-		World.g_World.GetIssueImportanceModifiersForState(GetStateID(), issueID, false).AdjustInterviewImportance(iPartyID, fAdjustement);
+		IssueImportanceModifiers issueMods = World.g_World.GetIssueImportanceModifiersForState(GetStateID(), issueID, false);
+		if (issueMods == null)
+		{
+			Debug.Log("WARNING: AdjustIssueInterviewImportance() couldn't find a issue modifier for " + issueID + " in state "
+				+ GetLongName());
+			return;
+		}
+		issueMods.AdjustInterviewImportance(iPartyID, fAdjustement);
 		ReCalcImportantIssues(iPartyID);
 		SetVoteInfoDirty(0);
 		SetVoteInfoDirty(1);

@@ -69,12 +69,12 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
-        // Itself and its children, active ones only.
-        public T[] GetComponentsInChildren<T>()
+        // Itself and its children, active ones only unless includeInactive.
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var found = new List<T>();
             foreach (GameObject go in Engine.Hierarchy(this))
-                if (go.activeInHierarchy) found.AddRange(go.GetComponents<T>());
+                if (includeInactive || go.activeInHierarchy) found.AddRange(go.GetComponents<T>());
             return found.ToArray();
         }
 
