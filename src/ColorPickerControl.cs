@@ -149,9 +149,9 @@ public class ColorPickerControl : MonoBehaviour
         switch (colorIndex)
         {
             // The typed text is read as an integer on the same 0–255 scale.
-            case 0: m_color.r = int.Parse(m_redInput.text) / 255.0f; break;
-            case 1: m_color.g = int.Parse(m_greenInput.text) / 255.0f; break;
-            case 2: m_color.b = int.Parse(m_blueInput.text) / 255.0f; break;
+            case 0: if (!int.TryParse(m_redInput.text, out int r)) return; m_color.r = r / 255.0f; break;
+            case 1: if (!int.TryParse(m_greenInput.text, out int g)) return; m_color.g = g / 255.0f; break;
+            case 2: if (!int.TryParse(m_blueInput.text, out int b)) return; m_color.b = b / 255.0f; break;
         }
 
         ColorChanged();
