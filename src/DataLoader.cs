@@ -64,6 +64,12 @@ public class DataLoader : MonoBehaviour
             return;
         }
 
+        // Wait until the map file fields are set, so a later call can still load.
+        if (string.IsNullOrEmpty(m_mapFilename))
+        {
+            return;
+        }
+
         s_initialized = true;
         //load in all data 
 
