@@ -184,7 +184,7 @@ public static class DataManager
         new CHeadquarters(6,3,7,0,250,1000,0,0.3f,     Localization.GetString("BuildHeadquartersWnd", "COL3Name"),     Localization.GetString("BuildHeadquartersWnd", "COL3Bonus")),
         new CHeadquarters(7,1,0,1,250,250,0,0.05f,     Localization.GetString("BuildHeadquartersWnd", "OCL1Name"),     Localization.GetString("BuildHeadquartersWnd", "OCL1Bonus")),
         new CHeadquarters(8,2,0,3,250,500,0,0.2f,      Localization.GetString("BuildHeadquartersWnd", "OCL2Name"),     Localization.GetString("BuildHeadquartersWnd", "OCL2Bonus")),
-        new CHeadquarters(9,1,0,7,250,1000,0,0.6f,     Localization.GetString("BuildHeadquartersWnd", "OCL3Name"),     Localization.GetString("BuildHeadquartersWnd", "OCL3Bonus")),
+        new CHeadquarters(9,3,0,7,250,1000,0,0.6f,     Localization.GetString("BuildHeadquartersWnd", "OCL3Name"),     Localization.GetString("BuildHeadquartersWnd", "OCL3Bonus")),
     };
 
     public static float GetHQEnthusiasmBonus(int iHQType)
