@@ -92,7 +92,7 @@ public class GAMEMSG_CANDIDATEINFO : GAMEMSG_GENERIC
 [System.Serializable]
 public class GAMEMSG_WORLDDATA : GAMEMSG_GENERIC
 {
-	private GameSetupData data;
+	public GameSetupData data;
 }
 
 [System.Serializable]
@@ -327,7 +327,7 @@ public class GAMEMSG_ENDORSEMENTDATA : GAMEMSG_GENERIC
 public class GAMEMSG_READYSTATUSDATA : GAMEMSG_GENERIC
 {
 	public int	ulPlayerID;
-	private bool bReady;
+	public bool bReady;
 };
 
 
