@@ -379,14 +379,14 @@ public class InterviewWnd : MonoBehaviour
         m_aCurrentResponses = m_Interview.GetResponses( m_strCurrentQuestion );
 
         List<string> validResponseOptions = new List<string>();
+        List<Response> validResponses = new List<Response>();
         CPlayerInfo player = World.g_World.GetPlayer(m_ulAttendee);
         CCandidateInfo candidate = player.GetCandidate();
         float fIntelligence = player.GetIssueStance( "_INTELLIGENCE" );
         float fCharisma = player.GetIssueStance( "_CHARISMA" );
 
-        // Shown options are filtered, but OnClickOption and SubmitResponse index
-        // m_aCurrentResponses directly, so button indices line up with it only when no earlier
-        // response is filtered out.
+        // Shown options are filtered, and m_aCurrentResponses keeps only the allowed responses so
+        // that the button indices used by OnClickOption and SubmitResponse line up with them.
         foreach( var response in m_aCurrentResponses )
         {
             bool bPassedIntelligence = response.HasAttributeInRange("Intelligence", fIntelligence);
@@ -394,7 +394,12 @@ public class InterviewWnd : MonoBehaviour
             if(bPassedIntelligence && bPassedCharisma)
             {
                 validResponseOptions.Add(response.m_Summary);
+                validResponses.Add(response);
             }
+        }
+        if (validResponses.Count > 0)
+        {
+            m_aCurrentResponses = validResponses;
         }
 
         UpdateOptions(validResponseOptions.ToArray());
@@ -500,15 +505,15 @@ public class InterviewWnd : MonoBehaviour
             }
 
             // Each modifier is offset by +25 before being averaged against 50 per issue. For
-            // example, modifiers +25 and -25 give (50 + 0) / 100 = 0.5. The Abs means the quality
-            // is never negative, so the angry sound branch below cannot be reached unless a
-            // modifier is below -25.
+            // example, modifiers +25 and -25 give (50 + 0) / 100 = 0.5. The quality is negative
+            // only when the modifiers average below -25, which can reach the angry sound branch
+            // below.
             fTotalModifier += (int)issueMods.GetCandidateModifierForParty(iPartyID) + Mathf.Abs(-25);
             ++iMods;
         }
 
         // iMods is at least 1 here because the empty list returned earlier.
-        fResponseQuality += Mathf.Abs( fTotalModifier / (50 * iMods));
+        fResponseQuality += fTotalModifier / (50 * iMods);
 
         // Sum up the responses to determine where to place the slider
         m_fTotalResponseQuality += fResponseQuality;
