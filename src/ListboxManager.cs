@@ -113,6 +113,12 @@ public class ListboxManager : MonoBehaviour
                 // insert at the desired index
                 newEntryTransform.SetSiblingIndex(index);
                 m_entries.Insert(index, newEntryObject);
+                for (int i = index + 1; i < m_entries.Count; ++i)
+                {
+                    ListboxEntry followingEntry = m_entries[i].GetComponent<ListboxEntry>();
+                    if (followingEntry != null)
+                        followingEntry.m_entryIndex = i;
+                }
             }
             else
             {
