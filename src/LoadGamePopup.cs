@@ -130,9 +130,9 @@ public class LoadGamePopup : MonoBehaviour
 					if ( listEntry != null )
 					{
 						SaveFileEntry.SaveFileEntryInfo saveInfo = (SaveFileEntry.SaveFileEntryInfo)listEntry.m_userData;
-						// This is an exact, case-sensitive match. Typing "save1" does not select
-						// "Save1", so saving under that name is not treated as an overwrite.
-						if ( saveInfo.displayName.CompareTo( m_saveFileName.text ) == 0 )
+						// This match ignores letter case. Typing "save1" selects "Save1", so
+						// saving under that name is treated as an overwrite.
+						if ( string.Compare( saveInfo.displayName, m_saveFileName.text, StringComparison.OrdinalIgnoreCase ) == 0 )
 						{
 							indexToSelect = index;
 							// Returning false stops the iteration at the first match.

@@ -73,6 +73,11 @@ public class SaveLoadTests
         Assert.True(output.IndexOf("QuarterlyReportPopup(Clone)/m_HeadlineText", saved) > saved);
         Assert.Contains("MessageBoxPopup(Clone)/m_title: Return to Title", output);
         Assert.True(output.IndexOf("Canvas/TitleScreen/m_VersionString: 1.0", output.IndexOf("m_title: Return to Title")) > 0);
+        // a name that differs from a save's only in letter case names the same file where case is ignored
+        output = StartRun.Run(NewGame + "click HelpPopup.OnDoneButton\n" + OpenSaves + "click InputField.set_text Camp\n" +
+            "click LoadGamePopup.onClickButton_Save\nclick OptionsPopup.onClickButton_SaveLoad\nclick InputField.set_text camp\n" +
+            "click LoadGamePopup.OnSaveTextChanged\nclick LoadGamePopup.onClickButton_Save\nscreen\nquit\n");
+        Assert.Contains("MessageBoxPopup(Clone)/m_message: Do you wish to overwrite this existing save file?", output);
     }
 
     [Fact]
