@@ -744,6 +744,11 @@ public class MPAdapter : MonoBehaviour
             return;
         }
 
+        if (messageType == MultiplayerMsgIDs.MP_MSG_JOINED_GAME_DATA && (!IsHost() || IsGuestConnected()))
+        {
+            return;
+        }
+
         switch (messageType)
         {
             case MultiplayerMsgIDs.MP_MSG_JOINED_GAME_DATA:
@@ -975,11 +980,11 @@ public class MPAdapter : MonoBehaviour
 
     public void PopQueuedAchievements()
     {
-        while (m_achievementQueue.Count != 0)
+        List<Achievements.Enum> pending = new List<Achievements.Enum>(m_achievementQueue);
+        m_achievementQueue.Clear();
+        foreach (Achievements.Enum eAchievement in pending)
         {
-            Achievements.Enum eAchievement = m_achievementQueue[0];
             UnlockAchievement(eAchievement);
-            m_achievementQueue.RemoveAt(0);
         }
     }
 
