@@ -39,14 +39,14 @@ public class MessageBox : MonoBehaviour
     {
         // executed only if the MessageBox has been configured into Done/Cancel mode,
         // or if somebody accidentally presses the canvas back button
-        m_info.callback?.Invoke(false);
+        m_info?.callback?.Invoke(false);
         Hide();
     }
 
     public void OnPressYes()
     {
         // executed only if the MessageBox has been configured into Yes/No mode
-        m_info.callback?.Invoke(true);
+        m_info?.callback?.Invoke(true);
         Hide();
     }
 
