@@ -285,7 +285,8 @@ public class NewGameScreenController : MonoBehaviour
                 SetSelectionMode(SelectionMode.MultiplayerLobby);
                 break;
             case SelectionMode.MultiplayerLobby:
-                PopulateSettingsBeforeStartGame();
+                // The shared setup data was already filled from the host settings and both
+                // candidate picks, so it is used as it stands.
                 SceneManager.LoadScene("MapScene");
                 Game.g_game.DelayFunctionUntil(new UnityEngine.Events.UnityAction(Game.g_game.StartGame), () => CMap.g_CMap != null);
                 break;
@@ -434,7 +435,8 @@ public class NewGameScreenController : MonoBehaviour
 
     public void OnConfirmDeleteCustomCandidateButton()
     {
-        if (m_selectionMode == SelectionMode.OpponentCandidate)
+        if (m_selectionMode == SelectionMode.OpponentCandidate ||
+            m_selectionMode == SelectionMode.MultiplayerGuestCandidate)
         {
             DataManager.RemoveCustomCandidate(m_selectedOpponent.m_internalName, true);
         }
