@@ -67,7 +67,7 @@ public class PlaneMovement : MonoBehaviour
 		this.transform.LookAt (lookAheadPoint,Vector3.up);
 
 		var heightOffset = this.planeMovementYCurve.Evaluate (movementRatio) * this.yOffsetMax;
-		this.transform.position = transform.position + Vector3.up*previousHeightOffset;
+		this.transform.position = transform.position + Vector3.up*heightOffset;
 		previousHeightOffset = heightOffset;
 
 		if (this.currentDistance <= .5f) {
