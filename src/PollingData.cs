@@ -54,6 +54,9 @@ public class PollingData {
 	/// </summary>
 	public void EvenOutData() {
         float fIndependants = fPercents[(int)Polling.PollingType.POLLING_TYPE_I] / 2.0f; //remove independants and put their data in the Republican and Democrat
+        if (0 == fPercents[(int)Polling.PollingType.POLLING_TYPE_D] + fPercents[(int)Polling.PollingType.POLLING_TYPE_R]) {
+            return;
+        }
 
         var firstTemp = (int)(fPercents[(int)Polling.PollingType.POLLING_TYPE_D] + (fIndependants * fPercents[(int)Polling.PollingType.POLLING_TYPE_D] / (fPercents[(int)Polling.PollingType.POLLING_TYPE_D] + fPercents[(int)Polling.PollingType.POLLING_TYPE_R])));
         var secTemp = (int)(fPercents[(int)Polling.PollingType.POLLING_TYPE_R] + (fIndependants * fPercents[(int)Polling.PollingType.POLLING_TYPE_R] / (fPercents[(int)Polling.PollingType.POLLING_TYPE_D] + fPercents[(int)Polling.PollingType.POLLING_TYPE_R])));
@@ -161,7 +164,7 @@ public class PollingData {
 				ret = i;
 			}
 			else if (fPercents [i] == fMajority) {
-				return (int)Polling.PollingType.MAX_POLLING_TYPES;
+				ret = (int)Polling.PollingType.MAX_POLLING_TYPES;
 			}
 		}
 		return ret;

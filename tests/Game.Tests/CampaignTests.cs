@@ -128,6 +128,9 @@ public class CampaignRulesTests
         Assert.Equal(0, popular.GetMajorityParty());
         electoral[0] = 12;
         Assert.Equal((int)Polling.PollingType.MAX_POLLING_TYPES, electoral.GetMajorityParty());
+        // a tie between two smaller shares does not hide a larger third one
+        electoral[2] = 13;
+        Assert.Equal(2, electoral.GetMajorityParty());
     }
 
     // Independents are shared out by the two parties' ratio plus a third each; the three still make 100.
@@ -140,6 +143,12 @@ public class CampaignRulesTests
         poll[2] = 20;
         poll.EvenOutData();
         Assert.Equal(new[] { 53f, 42f, 5f }, new[] { poll[0], poll[1], poll[2] });
+        // with no party share there is no ratio to share by, and the poll stays as it is
+        poll[0] = 0;
+        poll[1] = 0;
+        poll[2] = 100;
+        poll.EvenOutData();
+        Assert.Equal(new[] { 0f, 0f, 100f }, new[] { poll[0], poll[1], poll[2] });
     }
 
     // The quarterly checks read the week's stored national poll (already evened out) and leave it as it is.
