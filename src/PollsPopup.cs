@@ -73,9 +73,10 @@ public class PollsPopup : MonoBehaviour
 			string detailString = Localization.GetString("ExitPollWnd", "EntryText_Others");
 			string totalString = Localization.GetString("ExitPollWnd", "EntryText_TOTAL");
 
-			// If no issues fell past the cutoff, finalOther is empty and its percentages divide by
-			// zero.
-			CreateIssueEntry(detailString, finalOther[2], (finalOther[0] / finalOther[2])*100f, (finalOther[1] / finalOther[2])*100f);
+			// If no issues fell past the cutoff, finalOther is empty and its percentages are shown
+			// as zero.
+			float otherCount = finalOther[2];
+			CreateIssueEntry(detailString, otherCount, otherCount != 0f ? (finalOther[0] / otherCount)*100f : 0f, otherCount != 0f ? (finalOther[1] / otherCount)*100f : 0f);
             CreateIssueEntry(totalString, finalExitPoll[2], (finalExitPoll[0] / finalExitPoll[2])*100f, (finalExitPoll[1] / finalExitPoll[2])*100f);
 		}
 	}
