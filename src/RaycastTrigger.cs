@@ -75,9 +75,12 @@ public class RaycastTrigger : MonoBehaviour {
 		// if we don't already have an interactable with a callback, or we do but the interactable
         // we found has different callbacks we want to use, find them
 		Interactable hitInteractable = FindNextInteractableInCycle(CursorCallbackType.Any);
-		// When nothing is hit, overObject keeps its previous value. It is replaced only by a
+		// When nothing is hit, overObject is cleared. Otherwise it is replaced only by a
 		// different object.
-		if (hitInteractable != null && hitInteractable.gameObject != this.overObject) {
+		if (hitInteractable == null) {
+			this.overObject = null;
+			this.overObjectInteractable = null;
+		} else if (hitInteractable.gameObject != this.overObject) {
 			this.overObject = hitInteractable.gameObject;
 			this.overObjectInteractable = hitInteractable;
 		}
