@@ -204,7 +204,10 @@ public class SelectAnIssueSubWnd : MonoBehaviour
             CCandidateInfo cand = playerInfo.GetCandidate();
             if (cand != null)
             {
-                GiveSpeechStageController.g_giveSpeechStage.SetTargetText(cand.CalcFullname());
+                if (m_isGiveSpeech == true && GiveSpeechStageController.g_giveSpeechStage != null)
+                {
+                    GiveSpeechStageController.g_giveSpeechStage.SetTargetText(cand.CalcFullname());
+                }
                 if (m_ApprovalPortrait != null)
                 {
                     m_ApprovalPortrait.sprite = cand.GetPortraitSprite();
