@@ -60,8 +60,7 @@ public class SelectedObjectPanel : MonoBehaviour
     public Text         m_AdInfo_Stat2Text;
 
     /// <summary>
-    /// Never assigned in this class, so the upgrade request sends whatever value it holds at its
-    /// default.
+    /// Never assigned in this class.
     /// </summary>
     int                 m_PlayerID;
     //Locals
@@ -495,7 +494,7 @@ public class SelectedObjectPanel : MonoBehaviour
             int hqLevel = player.GetHQLevelInState(g_SelectedGamePiece.m_iStateID);
             // Requests the next level. The button is shown only below level 3, so this asks for
             // level 3 at most.
-            Game.g_game.RequestHQUpgrade(m_PlayerID, m_State.GetStateID(), hqLevel+1);
+            Game.g_game.RequestHQUpgrade(player.GetID(), m_State.GetStateID(), hqLevel+1);
         }
     }
 
