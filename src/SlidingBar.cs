@@ -55,12 +55,12 @@ public class SlidingBar : MonoBehaviour {
             currentPercentTowardsTarget += ((Time.deltaTime) / currentAnimationDuration);
             if (currentPercentTowardsTarget >= 1.0f)
             {
+                // The final frame is drawn at the curve end, before the callback fires.
+                m_BarInidicator.transform.localPosition = (m_SlideCurve.Evaluate(1.0f) * currentMovementToTarget) + startingPosition;
                 onSlideCompleteCallback.Invoke();
                 // A fresh event drops the listeners, so each callback fires once.
                 onSlideCompleteCallback = new UnityEvent();
 
-                // The final frame is drawn at the curve value of the previous step; the curve end
-                // is never sampled.
                 currentPercentTowardsTarget = 1.0f;
             }
         }        
