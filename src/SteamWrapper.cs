@@ -77,6 +77,7 @@ public class SteamWrapper : NetWrapper
 
         connectionsToClose = new List<Steamworks.CSteamID>();
 
+        s_Instance = this;
         NetWrapper.SetInstance(this);
         // Kept across scene loads so pending callbacks and queued session closes survive level
         // changes.
