@@ -11,13 +11,11 @@ public class TextFade : MonoBehaviour
     public string textToSet;
     public Text textObject;
 
-    private float animationState;
-    private bool queueNextTextToSet;
+    private float animationState = 1f;
+    private bool queueNextTextToSet = false;
 
     public void Start()
     {
-        animationState = 1;
-        queueNextTextToSet = false;
         if (textObject == null) textObject = GetComponent<Text>();
     }
 
