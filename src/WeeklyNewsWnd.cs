@@ -80,8 +80,13 @@ public class WeeklyNewsWnd : MonoBehaviour
         if (m_listEntries.Count > 0)
         {
             // Selecting the first entry fills in the title and text. If the week has no news, they
-            // keep whatever they showed before.
+            // are cleared.
             m_listEntries[0].onClick();
+        }
+        else
+        {
+            m_ParagraphTitle.text = string.Empty;
+            m_ParagraphText.text = string.Empty;
         }
     }
 
