@@ -2273,7 +2273,8 @@ public class World : MonoBehaviour
 
             // Show the newspaper if the other player created an ad targeting me
             if (msgData.AdData.iPlayerTargeted != msgData.AdData.iPlayerWhoCreated &&
-                Game.g_game.isSimulationMode == true)
+                msgData.AdData.iPlayerTargeted == GetCurrentPlayerID() &&
+                Game.g_game.isSimulationMode == false)
             {
                 PopupManager.UnhidePopup_Newspaper(msgData);
             }

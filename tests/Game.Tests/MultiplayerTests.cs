@@ -188,6 +188,11 @@ public class MultiplayerTests
             host.WaitFor("m_TitleText: Bob Baker\\s+\\S+m_SubText: Gamma");
             guest.Send("click MainGameWnd.onClickButton_News", "wait 2", "click WeeklyNewsWnd.onClickWeekBtn_Left");
             guest.WaitFor("m_ParagraphText: Ann Able holds a first fundraiser in Alpha");
+            // an attack ad shows its newspaper to the player it targets
+            host.Send("click AssetsPopup.onClickDoneBtn", "click MainGameWnd.onClickButton_CreateAd", "until CreateAdPopup",
+                "click SelectAnIssueSubWnd.onEntrySelected 1", "click m_ISupportToggle/Toggle.set_isOn False",
+                "click m_TheyOpposeToggle/Toggle.set_isOn True", "click CreateAdPopup.onClickButton_CreateAd");
+            guest.WaitFor("m_HeaderText: Able Blasts Baker", host);
         });
     }
 
