@@ -65,7 +65,7 @@ public static class XMLLoader
             // Newlines are removed before hashing so the checksum does not change with line-ending
             // style; non-ASCII text is hashed as '?'.
             string str = File.ReadAllText(filename);
-            str = str.Replace(Environment.NewLine, "");
+            str = str.Replace("\r", "").Replace("\n", "");
             byte[] bytes = Encoding.ASCII.GetBytes(str);
             byte[] numArray = XMLLoader.md5.ComputeHash(bytes);
             XMLLoader.fileHashes.Add(numArray);
