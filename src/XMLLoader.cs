@@ -31,19 +31,19 @@ public static class XMLLoader
     /// </summary>
     public static byte[] GetCombinedFileHashes()
     {
-        int num = 0;
+        int totalLength = 0;
         foreach (byte[] fileHash in XMLLoader.fileHashes)
         {
-            num = num + (int)fileHash.Length;
+            totalLength = totalLength + fileHash.Length;
         }
-        int num1 = 0;
-        byte[] numArray = new byte[num];
+        int offset = 0;
+        byte[] joinedHashes = new byte[totalLength];
         for (int i = 0; i < XMLLoader.fileHashes.Count; i++)
         {
-            Array.Copy(XMLLoader.fileHashes[i], 0, numArray, num1, XMLLoader.fileHashes[i].Length);
-            num1 = num1 + (int)XMLLoader.fileHashes[i].Length;
+            Array.Copy(XMLLoader.fileHashes[i], 0, joinedHashes, offset, XMLLoader.fileHashes[i].Length);
+            offset = offset + XMLLoader.fileHashes[i].Length;
         }
-        return XMLLoader.md5.ComputeHash(numArray);
+        return XMLLoader.md5.ComputeHash(joinedHashes);
     }
 
     /// <summary>
@@ -58,21 +58,21 @@ public static class XMLLoader
             filename = Application.dataPath + filename;
         }
         StreamReader streamReader = new StreamReader(filename);
-        T t = (T)xmlSerializer.Deserialize(streamReader.BaseStream);
+        T result = (T)xmlSerializer.Deserialize(streamReader.BaseStream);
         streamReader.Close();
         if (addToChecksum)
         {
             // Newlines are removed before hashing so the checksum does not change with line-ending
             // style; non-ASCII text is hashed as '?'.
-            string str = File.ReadAllText(filename);
-            str = str.Replace("\r", "").Replace("\n", "");
-            byte[] bytes = Encoding.ASCII.GetBytes(str);
-            byte[] numArray = XMLLoader.md5.ComputeHash(bytes);
-            XMLLoader.fileHashes.Add(numArray);
+            string text = File.ReadAllText(filename);
+            text = text.Replace("\r", "").Replace("\n", "");
+            byte[] bytes = Encoding.ASCII.GetBytes(text);
+            byte[] fileHash = XMLLoader.md5.ComputeHash(bytes);
+            XMLLoader.fileHashes.Add(fileHash);
             // Dictionary.Add throws if the same file is checksummed twice.
             XMLLoader.fileHashDictionary.Add(filename, XMLLoader.fileHashes.Count - 1);
         }
-        return t;
+        return result;
     }
 
     public static T LoadXMLStream<T>(StreamReader stream)
@@ -87,11 +87,11 @@ public static class XMLLoader
     {
         XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
         StreamReader streamReader = new StreamReader(new MemoryStream(Encoding.ASCII.GetBytes(text)));
-        T t = (T)xmlSerializer.Deserialize(streamReader.BaseStream);
+        T result = (T)xmlSerializer.Deserialize(streamReader.BaseStream);
         streamReader.Close();
         byte[] bytes = Encoding.ASCII.GetBytes(text);
-        byte[] numArray = XMLLoader.md5.ComputeHash(bytes);
-        XMLLoader.fileHashes.Add(numArray);
-        return t;
+        byte[] textHash = XMLLoader.md5.ComputeHash(bytes);
+        XMLLoader.fileHashes.Add(textHash);
+        return result;
     }
 }
