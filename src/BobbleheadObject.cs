@@ -98,12 +98,12 @@ public class BobbleheadObject : MonoBehaviour
 		m_parts.Clear();
 		// Eyes and mouth are not meshes but material slots on the head, so they are handed to the
 		// head part instead of being added as parts.
-		Dictionary<BobbleheadComponentType, BobbleheadComponent> dictionary = new Dictionary<BobbleheadComponentType, BobbleheadComponent>();
-		dictionary.Add(BobbleheadComponentType.EyeLeft, m_config.m_eyeLeft);
-		dictionary.Add(BobbleheadComponentType.EyeRight, m_config.m_eyeRight);
-		dictionary.Add(BobbleheadComponentType.Mouth, m_config.m_mouth);
+		Dictionary<BobbleheadComponentType, BobbleheadComponent> faceMaterials = new Dictionary<BobbleheadComponentType, BobbleheadComponent>();
+		faceMaterials.Add(BobbleheadComponentType.EyeLeft, m_config.m_eyeLeft);
+		faceMaterials.Add(BobbleheadComponentType.EyeRight, m_config.m_eyeRight);
+		faceMaterials.Add(BobbleheadComponentType.Mouth, m_config.m_mouth);
 		bobbleheadPart = AddPart(m_bodyRoot, m_config.m_body, null, BobbleheadComponentType.Body);
-		bobbleheadPart = AddPart(m_headRoot, m_config.m_head, dictionary, BobbleheadComponentType.Head);
+		bobbleheadPart = AddPart(m_headRoot, m_config.m_head, faceMaterials, BobbleheadComponentType.Head);
 		// Face parts hang off the head part's transform, so AddPart can find the head's locators
 		// for them. If the head fails to load, bobbleheadPart is null and this line throws.
 		Transform parentPart = bobbleheadPart.transform;
@@ -131,70 +131,66 @@ public class BobbleheadObject : MonoBehaviour
 			Debug.Log("component doens't exist for type: " + type);
 			return null;
 		}
-		string partname = comp.m_partname;
-		string bundlename = "bobbleheadpart";
-		GameObject gameObject = AssetBundleManager.LoadAsset<GameObject>(partname, bundlename);
-		if (gameObject != null)
+		GameObject prefab = AssetBundleManager.LoadAsset<GameObject>(comp.m_partname, "bobbleheadpart");
+		if (prefab != null)
 		{
 			Transform parent = parentPart;
 			// When the parent is a part, any earlier link for this type is removed first, so the
 			// later Add does not throw on a duplicate key.
-			BobbleheadPart component = parentPart.GetComponent<BobbleheadPart>();
-			if (component != null)
+			BobbleheadPart parentBobbleheadPart = parentPart.GetComponent<BobbleheadPart>();
+			if (parentBobbleheadPart != null)
 			{
-				if (component.m_locators.ContainsKey(type))
+				if (parentBobbleheadPart.m_locators.ContainsKey(type))
 				{
-					parent = component.m_locators[type].locator;
+					parent = parentBobbleheadPart.m_locators[type].locator;
 				}
-				if (component.m_connectedParts.ContainsKey(type))
+				if (parentBobbleheadPart.m_connectedParts.ContainsKey(type))
 				{
-					component.m_connectedParts.Remove(type);
+					parentBobbleheadPart.m_connectedParts.Remove(type);
 				}
 			}
-			BobbleheadPart component2 = Object.Instantiate(gameObject, parent).GetComponent<BobbleheadPart>();
-			component2.m_ownerObject = this;
-			component2.m_parentPart = parentPart.GetComponent<BobbleheadPart>();
-			if (component != null)
+			BobbleheadPart newPart = Object.Instantiate(prefab, parent).GetComponent<BobbleheadPart>();
+			newPart.m_ownerObject = this;
+			newPart.m_parentPart = parentPart.GetComponent<BobbleheadPart>();
+			if (parentBobbleheadPart != null)
 			{
-				component.m_connectedParts.Add(type, component2);
+				parentBobbleheadPart.m_connectedParts.Add(type, newPart);
 			}
-			component2.m_component = comp;
+			newPart.m_component = comp;
 			if (materialComponents != null)
 			{
 				foreach (KeyValuePair<BobbleheadComponentType, BobbleheadComponent> materialComponent in materialComponents)
 				{
-					if (component2.m_materialIndexes.ContainsKey(materialComponent.Key))
+					if (newPart.m_materialIndexes.ContainsKey(materialComponent.Key))
 					{
 						// Each material is instantiated, so colour and texture edits affect only
 						// this figure and not the shared bundle asset.
-						component2.m_materialComponents.Add(materialComponent.Key, materialComponent.Value);
-						string partname2 = materialComponent.Value.m_partname;
-						string bundlename2 = "bobbleheadpart";
-						Material material = Object.Instantiate(AssetBundleManager.LoadAsset<Material>(partname2, bundlename2));
-						BobbleheadPart.BobbleheadMaterialPartLimts bobbleheadMaterialPartLimts = component2.m_materialIndexes[materialComponent.Key];
+						newPart.m_materialComponents.Add(materialComponent.Key, materialComponent.Value);
+						Material material = Object.Instantiate(AssetBundleManager.LoadAsset<Material>(materialComponent.Value.m_partname, "bobbleheadpart"));
+						BobbleheadPart.BobbleheadMaterialPartLimts limits = newPart.m_materialIndexes[materialComponent.Key];
 						// Renderer.materials returns a copy, so the array is edited and then
 						// assigned back. Writing into the returned array alone would change
 						// nothing.
-						Material[] materials = bobbleheadMaterialPartLimts.materialOwner.materials;
-						materials[bobbleheadMaterialPartLimts.materialIndex] = material;
-						bobbleheadMaterialPartLimts.materialOwner.materials = materials;
-						component2.m_materials.Add(materialComponent.Key, material);
+						Material[] materials = limits.materialOwner.materials;
+						materials[limits.materialIndex] = material;
+						limits.materialOwner.materials = materials;
+						newPart.m_materials.Add(materialComponent.Key, material);
 					}
 				}
 			}
 			// Transform first, then texture placement, then colours; each step reads what the part
 			// holds by now.
-			component2.UpdatePositionRotationScale();
-			component2.UpdateMaterialParts();
-			component2.UpdateColors();
+			newPart.UpdatePositionRotationScale();
+			newPart.UpdateMaterialParts();
+			newPart.UpdateColors();
 			if (type == BobbleheadComponentType.Head)
 			{
 				// The head root is moved to the head's own Head locator, so the head sits on its
 				// attachment point.
-				PlaceHeadRoot(component2);
+				PlaceHeadRoot(newPart);
 			}
-			m_parts.Add(type, component2);
-			return component2;
+			m_parts.Add(type, newPart);
+			return newPart;
 		}
 		return null;
 	}
@@ -207,35 +203,33 @@ public class BobbleheadObject : MonoBehaviour
 	{
 		if (type == BobbleheadComponentType.EyeLeft || type == BobbleheadComponentType.EyeRight || type == BobbleheadComponentType.Mouth)
 		{
-			BobbleheadPart bobbleheadPart = (m_parts.ContainsKey(BobbleheadComponentType.Head) ? m_parts[BobbleheadComponentType.Head] : null);
-			if (bobbleheadPart != null)
+			BobbleheadPart head = (m_parts.ContainsKey(BobbleheadComponentType.Head) ? m_parts[BobbleheadComponentType.Head] : null);
+			if (head != null)
 			{
 				// The material is rebuilt only when the component actually changed; colours and
 				// texture placement are refreshed either way.
-				if (bobbleheadPart.m_materialComponents.ContainsKey(type) && bobbleheadPart.m_materialComponents[type] != comp)
+				if (head.m_materialComponents.ContainsKey(type) && head.m_materialComponents[type] != comp)
 				{
-					bobbleheadPart.m_materialComponents[type] = comp;
-					string partname = comp.m_partname;
-					string bundlename = "bobbleheadpart";
-					Material material = Object.Instantiate(AssetBundleManager.LoadAsset<Material>(partname, bundlename));
-					BobbleheadPart.BobbleheadMaterialPartLimts bobbleheadMaterialPartLimts = bobbleheadPart.m_materialIndexes[type];
-					Material[] materials = bobbleheadMaterialPartLimts.materialOwner.materials;
-					materials[bobbleheadMaterialPartLimts.materialIndex] = material;
-					bobbleheadMaterialPartLimts.materialOwner.materials = materials;
-					if (bobbleheadPart.m_materials.ContainsKey(type) && bobbleheadPart.m_materials[type] != null)
+					head.m_materialComponents[type] = comp;
+					Material material = Object.Instantiate(AssetBundleManager.LoadAsset<Material>(comp.m_partname, "bobbleheadpart"));
+					BobbleheadPart.BobbleheadMaterialPartLimts limits = head.m_materialIndexes[type];
+					Material[] materials = limits.materialOwner.materials;
+					materials[limits.materialIndex] = material;
+					limits.materialOwner.materials = materials;
+					if (head.m_materials.ContainsKey(type) && head.m_materials[type] != null)
 					{
 						// The old instanced material is destroyed, so repeated swaps do not pile
 						// up copies.
-						Object.Destroy(bobbleheadPart.m_materials[type]);
-						bobbleheadPart.m_materials[type] = material;
+						Object.Destroy(head.m_materials[type]);
+						head.m_materials[type] = material;
 					}
 					else
 					{
-						bobbleheadPart.m_materials.Add(type, material);
+						head.m_materials.Add(type, material);
 					}
 				}
-				bobbleheadPart.UpdateMaterialParts();
-				bobbleheadPart.UpdateColors();
+				head.UpdateMaterialParts();
+				head.UpdateColors();
 			}
 		}
 		else
@@ -244,99 +238,96 @@ public class BobbleheadObject : MonoBehaviour
 			{
 				return;
 			}
-			BobbleheadPart bobbleheadPart2 = m_parts[type];
-			if (bobbleheadPart2.m_component != comp)
+			BobbleheadPart part = m_parts[type];
+			if (part.m_component != comp)
 			{
 				// Copies are taken because the originals belong to the part destroyed below.
-				Dictionary<BobbleheadComponentType, BobbleheadPart> dictionary = Helpers.CopyDictionary(bobbleheadPart2.m_connectedParts);
-				Dictionary<BobbleheadComponentType, BobbleheadComponent> dictionary2 = Helpers.CopyDictionary(bobbleheadPart2.m_materialComponents);
-				Dictionary<BobbleheadComponentType, Material> dictionary3 = Helpers.CopyDictionary(bobbleheadPart2.m_materials);
-				foreach (BobbleheadPart value2 in dictionary.Values)
+				Dictionary<BobbleheadComponentType, BobbleheadPart> connectedParts = Helpers.CopyDictionary(part.m_connectedParts);
+				Dictionary<BobbleheadComponentType, BobbleheadComponent> materialComponents = Helpers.CopyDictionary(part.m_materialComponents);
+				Dictionary<BobbleheadComponentType, Material> materials = Helpers.CopyDictionary(part.m_materials);
+				foreach (BobbleheadPart connectedPart in connectedParts.Values)
 				{
-					if ((bool)value2)
+					if (connectedPart)
 					{
 						// Children are detached first, so Object.Destroy on the old part does not
 						// take them with it.
-						value2.transform.SetParent(null);
+						connectedPart.transform.SetParent(null);
 					}
 				}
-				Transform parent = bobbleheadPart2.transform.parent;
-				BobbleheadPart parentPart = bobbleheadPart2.m_parentPart;
-				if ((bool)parentPart && parentPart.m_connectedParts.ContainsKey(type))
+				Transform parent = part.transform.parent;
+				BobbleheadPart parentPart = part.m_parentPart;
+				if (parentPart && parentPart.m_connectedParts.ContainsKey(type))
 				{
 					parentPart.m_connectedParts.Remove(type);
 				}
-				Object.Destroy(bobbleheadPart2.gameObject);
-				string partname2 = comp.m_partname;
-				string bundlename2 = "bobbleheadpart";
-				GameObject gameObject = AssetBundleManager.LoadAsset<GameObject>(partname2, bundlename2);
-				if ((bool)gameObject)
+				Object.Destroy(part.gameObject);
+				GameObject prefab = AssetBundleManager.LoadAsset<GameObject>(comp.m_partname, "bobbleheadpart");
+				if (prefab)
 				{
-					GameObject gameObject2 = Object.Instantiate(gameObject, parent);
-					if ((bool)gameObject2)
+					GameObject instance = Object.Instantiate(prefab, parent);
+					if (instance)
 					{
-						bobbleheadPart2 = gameObject2.GetComponent<BobbleheadPart>();
-						m_parts[type] = bobbleheadPart2;
-						bobbleheadPart2.m_component = comp;
-						bobbleheadPart2.m_connectedParts.Clear();
-						bobbleheadPart2.m_materials.Clear();
-						bobbleheadPart2.m_materialComponents = Helpers.CopyDictionary(dictionary2);
-						bobbleheadPart2.m_ownerObject = this;
-						bobbleheadPart2.m_parentPart = parentPart;
-						if ((bool)bobbleheadPart2.m_parentPart)
+						part = instance.GetComponent<BobbleheadPart>();
+						m_parts[type] = part;
+						part.m_component = comp;
+						part.m_connectedParts.Clear();
+						part.m_materials.Clear();
+						part.m_materialComponents = Helpers.CopyDictionary(materialComponents);
+						part.m_ownerObject = this;
+						part.m_parentPart = parentPart;
+						if (part.m_parentPart)
 						{
-							bobbleheadPart2.m_parentPart.m_connectedParts.Add(type, bobbleheadPart2);
+							part.m_parentPart.m_connectedParts.Add(type, part);
 						}
-						foreach (KeyValuePair<BobbleheadComponentType, BobbleheadPart> item in dictionary)
+						foreach (KeyValuePair<BobbleheadComponentType, BobbleheadPart> connectedPart in connectedParts)
 						{
-							if (!(item.Value == null))
+							if (connectedPart.Value != null)
 							{
-								if (bobbleheadPart2.m_locators.ContainsKey(item.Key))
+								if (part.m_locators.ContainsKey(connectedPart.Key))
 								{
 									// A child is kept only if the new part has a locator for its
 									// type; otherwise it is destroyed, since it would have no
 									// place to attach.
-									item.Value.transform.SetParent(bobbleheadPart2.m_locators[item.Key].locator);
-									bobbleheadPart2.m_connectedParts.Add(item.Key, item.Value);
-									item.Value.m_parentPart = bobbleheadPart2;
-									item.Value.UpdatePositionRotationScale();
+									connectedPart.Value.transform.SetParent(part.m_locators[connectedPart.Key].locator);
+									part.m_connectedParts.Add(connectedPart.Key, connectedPart.Value);
+									connectedPart.Value.m_parentPart = part;
+									connectedPart.Value.UpdatePositionRotationScale();
 								}
 								else
 								{
-									Object.Destroy(item.Value.gameObject);
-									m_parts.Remove(item.Key);
+									Object.Destroy(connectedPart.Value.gameObject);
+									m_parts.Remove(connectedPart.Key);
 								}
 							}
 						}
-						foreach (KeyValuePair<BobbleheadComponentType, Material> item2 in dictionary3)
+						foreach (KeyValuePair<BobbleheadComponentType, Material> material in materials)
 						{
-							if (!(item2.Value == null))
+							if (material.Value != null)
 							{
-								if (bobbleheadPart2.m_materialIndexes.ContainsKey(item2.Key))
+								if (part.m_materialIndexes.ContainsKey(material.Key))
 								{
-									_ = bobbleheadPart2.m_materialIndexes[item2.Key].materialIndex;
-									Material[] materials2 = bobbleheadPart2.m_materialIndexes[item2.Key].materialOwner.materials;
-									materials2[bobbleheadPart2.m_materialIndexes[item2.Key].materialIndex] = item2.Value;
-									bobbleheadPart2.m_materialIndexes[item2.Key].materialOwner.materials = materials2;
-									bobbleheadPart2.m_materials.Add(item2.Key, item2.Value);
+									Material[] ownerMaterials = part.m_materialIndexes[material.Key].materialOwner.materials;
+									ownerMaterials[part.m_materialIndexes[material.Key].materialIndex] = material.Value;
+									part.m_materialIndexes[material.Key].materialOwner.materials = ownerMaterials;
+									part.m_materials.Add(material.Key, material.Value);
 								}
 								else
 								{
 									// Materials the new part has no slot for are destroyed, not
 									// leaked.
-									Object.Destroy(item2.Value);
+									Object.Destroy(material.Value);
 								}
 							}
 						}
 					}
 				}
 			}
-			bobbleheadPart2.UpdatePositionRotationScale();
-			bobbleheadPart2.UpdateMaterialParts();
-			bobbleheadPart2.UpdateColors();
+			part.UpdatePositionRotationScale();
+			part.UpdateMaterialParts();
+			part.UpdateColors();
 			if (type == BobbleheadComponentType.Head)
 			{
-				PlaceHeadRoot(bobbleheadPart2);
+				PlaceHeadRoot(part);
 			}
 		}
 	}

@@ -137,46 +137,46 @@ public class BobbleheadPart : MonoBehaviour
 		{
 			return;
 		}
-		Dictionary<BobbleheadComponentType, BobbleheadLocatorLimits> dictionary = (m_parentPart ? m_parentPart.m_locators : m_ownerObject.m_locators);
-		Vector3 vector = new Vector3(m_component.m_leftRight, m_component.m_upDown, m_component.m_inOut) * 0.1f;
-		Vector3 vector2 = new Vector3(m_component.m_yaw, m_component.m_pitch, m_component.m_roll);
+		Dictionary<BobbleheadComponentType, BobbleheadLocatorLimits> locatorLimits = (m_parentPart ? m_parentPart.m_locators : m_ownerObject.m_locators);
+		Vector3 position = new Vector3(m_component.m_leftRight, m_component.m_upDown, m_component.m_inOut) * 0.1f;
+		Vector3 rotation = new Vector3(m_component.m_yaw, m_component.m_pitch, m_component.m_roll);
 		// A slider below 1 maps to 0.5–1 and one from 1 up maps to 1–1.5. For example, 0.5 gives
 		// 0.75 and 1.5 gives 1.25.
-		float num = ((m_component.m_girth < 1f) ? Mathf.Lerp(0.5f, 1f, m_component.m_girth) : Mathf.Lerp(1f, 1.5f, m_component.m_girth - 1f));
-		float num2 = ((m_component.m_height < 1f) ? Mathf.Lerp(0.5f, 1f, m_component.m_height) : Mathf.Lerp(1f, 1.5f, m_component.m_height - 1f));
-		float num3 = ((m_component.m_size < 1f) ? Mathf.Lerp(0.5f, 1f, m_component.m_size) : Mathf.Lerp(1f, 1.5f, m_component.m_size - 1f));
-		Vector3 vector3 = new Vector3(num, num2, 1f) * num3 * 1f;
+		float girth = ((m_component.m_girth < 1f) ? Mathf.Lerp(0.5f, 1f, m_component.m_girth) : Mathf.Lerp(1f, 1.5f, m_component.m_girth - 1f));
+		float height = ((m_component.m_height < 1f) ? Mathf.Lerp(0.5f, 1f, m_component.m_height) : Mathf.Lerp(1f, 1.5f, m_component.m_height - 1f));
+		float size = ((m_component.m_size < 1f) ? Mathf.Lerp(0.5f, 1f, m_component.m_size) : Mathf.Lerp(1f, 1.5f, m_component.m_size - 1f));
+		Vector3 scale = new Vector3(girth, height, 1f) * size;
 		// The XOR makes the flip flag undo the default mirroring of mirrored types such as one
 		// ear.
 		if (BobbleheadHelper.ShouldMirrorPartType(m_partID) ^ (m_component.m_flipped > 0))
 		{
-			vector3.x *= -1f;
+			scale.x *= -1f;
 		}
-		BobbleheadLocatorLimits bobbleheadLocatorLimits = (dictionary.ContainsKey(m_partID) ? dictionary[m_partID] : null);
-		if (bobbleheadLocatorLimits != null)
+		BobbleheadLocatorLimits limits = (locatorLimits.ContainsKey(m_partID) ? locatorLimits[m_partID] : null);
+		if (limits != null)
 		{
-			vector.x *= bobbleheadLocatorLimits.leftRightRange;
-			vector.y *= bobbleheadLocatorLimits.upDownRange;
-			vector.z *= bobbleheadLocatorLimits.inOutRange;
-			vector2.x *= bobbleheadLocatorLimits.yawRange;
-			vector2.y *= bobbleheadLocatorLimits.pitchRange;
-			vector2.z *= bobbleheadLocatorLimits.rollRange;
+			position.x *= limits.leftRightRange;
+			position.y *= limits.upDownRange;
+			position.z *= limits.inOutRange;
+			rotation.x *= limits.yawRange;
+			rotation.y *= limits.pitchRange;
+			rotation.z *= limits.rollRange;
 		}
 		// The head locator axes point the other way, so left/right and in/out are reversed for the
 		// head.
 		if (m_partID == BobbleheadComponentType.Head)
 		{
-			vector.x *= -1f;
-			vector.z *= -1f;
+			position.x *= -1f;
+			position.z *= -1f;
 		}
-		base.transform.localPosition = vector;
-		base.transform.localEulerAngles = vector2;
-		base.transform.localScale = vector3;
-		foreach (KeyValuePair<BobbleheadComponentType, BobbleheadPart> m_connectedPart in m_connectedParts)
+		base.transform.localPosition = position;
+		base.transform.localEulerAngles = rotation;
+		base.transform.localScale = scale;
+		foreach (KeyValuePair<BobbleheadComponentType, BobbleheadPart> connectedPart in m_connectedParts)
 		{
-			if ((bool)m_connectedPart.Value)
+			if (connectedPart.Value)
 			{
-				m_connectedPart.Value.UpdatePositionRotationScale();
+				connectedPart.Value.UpdatePositionRotationScale();
 			}
 		}
 	}
@@ -189,23 +189,23 @@ public class BobbleheadPart : MonoBehaviour
 	{
 		foreach (KeyValuePair<BobbleheadComponentType, BobbleheadComponent> materialComponent in m_materialComponents)
 		{
-			BobbleheadComponent value = materialComponent.Value;
-			BobbleheadMaterialPartLimts bobbleheadMaterialPartLimts = m_materialIndexes[materialComponent.Key];
+			BobbleheadComponent component = materialComponent.Value;
+			BobbleheadMaterialPartLimts limits = m_materialIndexes[materialComponent.Key];
 			Material material = m_materials[materialComponent.Key];
-			Vector2 vector = new Vector2((0f - value.m_leftRight) * bobbleheadMaterialPartLimts.leftRightRange, (0f - value.m_upDown) * bobbleheadMaterialPartLimts.upDownRange) * 1f;
+			Vector2 offset = new Vector2(-component.m_leftRight * limits.leftRightRange, -component.m_upDown * limits.upDownRange);
 			// A larger slider shrinks the UV tile and so enlarges the feature. For example, all
 			// sliders at 1 give (1.5, 1.5) × 1.5 = 2.25.
-			Vector2 vector2 = new Vector2(2f - value.m_girth * 0.5f, 2f - value.m_height * 0.5f) * (2f - value.m_size * 0.5f);
+			Vector2 tiling = new Vector2(2f - component.m_girth * 0.5f, 2f - component.m_height * 0.5f) * (2f - component.m_size * 0.5f);
 			if (BobbleheadHelper.ShouldMirrorPartType(materialComponent.Key) ^ (materialComponent.Value.m_flipped > 0))
 			{
-				vector2.x *= -1f;
+				tiling.x *= -1f;
 			}
 			// The offset is shifted so scaling happens around the texture centre (0.5) and not
 			// around a corner.
-			vector.x -= 0.5f * vector2.x - 0.5f;
-			vector.y -= 0.5f * vector2.y - 0.5f;
-			material.mainTextureOffset = vector;
-			material.mainTextureScale = vector2;
+			offset.x -= 0.5f * tiling.x - 0.5f;
+			offset.y -= 0.5f * tiling.y - 0.5f;
+			material.mainTextureOffset = offset;
+			material.mainTextureScale = tiling;
 		}
 	}
 
@@ -232,20 +232,18 @@ public class BobbleheadPart : MonoBehaviour
 				{
 					continue;
 				}
-				BobbleheadColorInfo value = colorable.Value;
-				if (!(value != null) || !(value.colorOwner != null))
+				BobbleheadColorInfo colorInfo = colorable.Value;
+				if (colorInfo == null || colorInfo.colorOwner == null)
 				{
 					break;
 				}
-				value.colorOwner.materials[value.colorIndex].color = material.ToColor();
+				colorInfo.colorOwner.materials[colorInfo.colorIndex].color = material.ToColor();
 				Texture texture = null;
 				if (!string.IsNullOrEmpty(material.m_texture))
 				{
-					string partname = material.m_texture;
-					string bundlename = "bobbleheadpart";
-					texture = AssetBundleManager.LoadAsset<Texture>(partname, bundlename);
+					texture = AssetBundleManager.LoadAsset<Texture>(material.m_texture, "bobbleheadpart");
 				}
-				value.colorOwner.materials[value.colorIndex].mainTexture = texture;
+				colorInfo.colorOwner.materials[colorInfo.colorIndex].mainTexture = texture;
 				break;
 			}
 		}
