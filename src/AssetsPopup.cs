@@ -124,11 +124,11 @@ public class AssetsPopup : MonoBehaviour
         this.m_Player = playerIn;
         this.ClearAssetListEntries();
         List<CPMGamePiece> piecesByPlayer = CPMGamePieceManager.g_GameObjectManager.GetPiecesByPlayer(this.m_Player.GetID());
-        int num = 0;
-        while (num < piecesByPlayer.Count)
+        int pieceIndex = 0;
+        while (pieceIndex < piecesByPlayer.Count)
         {
-            this.AddAssetListEntry(piecesByPlayer[num]);
-            num++;
+            this.AddAssetListEntry(piecesByPlayer[pieceIndex]);
+            pieceIndex++;
         }
         // Income and expenses are recalculated before display and shown times 1000, so 12 shows as
         // 12000 formatted.

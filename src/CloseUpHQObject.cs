@@ -55,21 +55,21 @@ public class CloseUpHQObject : MonoBehaviour
             CloseUpHQObject.g_CloseUpHQObject.m_RedYardSigns.SetActive(playerParty == PartyCategories.PARTY_RIGHT);
             for (int i = 0; i < CloseUpHQObject.g_CloseUpHQObject.m_BlueHQs.Count; i++)
             {
-                bool flag = false;
+                bool showBlueHQ = false;
                 if (playerParty == PartyCategories.PARTY_LEFT && HQLevel == i)
                 {
-                    flag = true;
+                    showBlueHQ = true;
                 }
-                CloseUpHQObject.g_CloseUpHQObject.m_BlueHQs[i].SetActive(flag);
+                CloseUpHQObject.g_CloseUpHQObject.m_BlueHQs[i].SetActive(showBlueHQ);
             }
             for (int j = 0; j < CloseUpHQObject.g_CloseUpHQObject.m_RedHQs.Count; j++)
             {
-                bool flag1 = false;
+                bool showRedHQ = false;
                 if (playerParty == PartyCategories.PARTY_RIGHT && HQLevel == j)
                 {
-                    flag1 = true;
+                    showRedHQ = true;
                 }
-                CloseUpHQObject.g_CloseUpHQObject.m_RedHQs[j].SetActive(flag1);
+                CloseUpHQObject.g_CloseUpHQObject.m_RedHQs[j].SetActive(showRedHQ);
             }
         }
     }
