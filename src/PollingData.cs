@@ -60,8 +60,8 @@ public class PollingData {
 
         var firstTemp = (int)(fPercents[(int)Polling.PollingType.POLLING_TYPE_D] + (fIndependants * fPercents[(int)Polling.PollingType.POLLING_TYPE_D] / (fPercents[(int)Polling.PollingType.POLLING_TYPE_D] + fPercents[(int)Polling.PollingType.POLLING_TYPE_R])));
         var secTemp = (int)(fPercents[(int)Polling.PollingType.POLLING_TYPE_R] + (fIndependants * fPercents[(int)Polling.PollingType.POLLING_TYPE_R] / (fPercents[(int)Polling.PollingType.POLLING_TYPE_D] + fPercents[(int)Polling.PollingType.POLLING_TYPE_R])));
-        firstTemp += (int)(fIndependants / (float)3);
-        secTemp += (int)(fIndependants / (float)3);
+        firstTemp += (int)(fIndependants / 3f);
+        secTemp += (int)(fIndependants / 3f);
         var thiTemp = (100 - (firstTemp + secTemp));
         fPercents[(int)Polling.PollingType.POLLING_TYPE_D] = firstTemp;
         fPercents[(int)Polling.PollingType.POLLING_TYPE_R] = secTemp;
@@ -130,7 +130,7 @@ public class PollingData {
         var fReturn = Mathf.Abs(fPercents[(int)Polling.PollingType.POLLING_TYPE_D]) + Mathf.Abs(fPercents[(int)Polling.PollingType.POLLING_TYPE_R]) + Mathf.Abs(fPercents[(int)Polling.PollingType.POLLING_TYPE_I]);
 		//Capping this. I don't know if this will be needed but I feel like going over 200 could be a problem.
 		if (bCap) {
-            fReturn = Mathf.Clamp(fReturn, (float)0.0, (float)200.0);
+            fReturn = Mathf.Clamp(fReturn, 0f, 200f);
         }
 		return fReturn;
 	}
@@ -144,7 +144,7 @@ public class PollingData {
         var fReturn = Mathf.Abs(fPercents[(int)Polling.PollingType.POLLING_TYPE_D]) + Mathf.Abs(fPercents[(int)Polling.PollingType.POLLING_TYPE_R]) + Mathf.Abs(fPercents[(int)Polling.PollingType.POLLING_TYPE_I]);
 		//Capping this. I don't know if this will be needed but I feel like going over 200 could be a problem.
 		if (bCap) {
-            fReturn = Mathf.Clamp(fReturn, (float)0.0, (float)200.0);
+            fReturn = Mathf.Clamp(fReturn, 0f, 200f);
         }
 		return fReturn;
 	}
