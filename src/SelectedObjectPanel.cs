@@ -488,7 +488,7 @@ public class SelectedObjectPanel : MonoBehaviour
         if (player != null && player.IsLocalPlayer())
         {
             //Force to Local Player Cnadidate - incase they were controlling an opponent to get hte "Upgrade Available" notification so
-            // they can see it. Fix for Bug 2528
+            // they can see it.
             World.g_World.SelectLocalPlayerCandidate(true);
 
             int hqLevel = player.GetHQLevelInState(g_SelectedGamePiece.m_iStateID);
