@@ -506,8 +506,8 @@ public class InterviewWnd : MonoBehaviour
 
             // Each modifier is offset by +25 before being averaged against 50 per issue. For
             // example, modifiers +25 and -25 give (50 + 0) / 100 = 0.5. The quality is negative
-            // only when the modifiers average below -25, which can reach the angry sound branch
-            // below.
+            // when the modifiers average below -25, and an average below -37.5 reaches the angry
+            // sound branch below.
             fTotalModifier += (int)issueMods.GetCandidateModifierForParty(iPartyID) + Mathf.Abs(-25);
             ++iMods;
         }
