@@ -1,5 +1,7 @@
 using UnityEngine;
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using Steamworks;
 
 public class LobbyData
@@ -71,9 +73,21 @@ public class LobbyData
 		PostKeyValue(LobbyDataKey.Enum.GAME_NAME, value);
 	}
 
+	/// <summary>
+	/// Anyone who lists lobbies can read their data, so the password is posted only as a hash
+	/// salted with the lobby's ID; a joiner compares the hash of what they type with it.
+	/// </summary>
+	public static string HashPassword(string password, CSteamID lobbyID)
+	{
+		using (SHA256 sha = SHA256.Create())
+		{
+			return BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(lobbyID.m_SteamID + ":" + password)));
+		}
+	}
+
 	public void PostGamePassword(string value)
 	{
-		PostKeyValue(LobbyDataKey.Enum.GAME_PASSWORD, value);
+		PostKeyValue(LobbyDataKey.Enum.GAME_PASSWORD, HashPassword(value, m_lobbyID));
 	}
 	
 	public void PostGameSpeed(int value)

@@ -77,7 +77,7 @@ public class LobbySelectionWnd : MonoBehaviour
 
         m_passwordEntryWnd.Open(session.szGameName, (string password) =>
         {
-            if (password == session.szGamePassword)
+            if (LobbyData.HashPassword(password, session.netID) == session.szGamePassword)
             {
                 m_passwordEntryWnd.Close();
                 JoinLobby(session);

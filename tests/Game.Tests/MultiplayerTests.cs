@@ -126,6 +126,10 @@ public class MultiplayerTests
         using (var guest = new Player(steam, Guest, "Bob"))
         {
             CreateLobby(host, true);
+            // Anyone who lists lobbies can read their data, so the password must not stand there.
+            string[] posted = Directory.GetFiles(steam, "GamePassword", SearchOption.AllDirectories);
+            Assert.NotEmpty(posted);
+            Assert.All(posted, file => Assert.DoesNotContain("secret", File.ReadAllText(file)));
             ListAndJoin(guest, host);
             guest.Send("click InputField.set_text wrong", "click PasswordEntryWnd.InputPassword", "wait 5", "screen");
             guest.WaitFor("PasswordEntry/gameNameText: My Campaign");
