@@ -41,7 +41,7 @@ public static class Helpers
     /// </summary>
     public static T Deserialize<T>(byte[] bytes)
     {
-        BinaryFormatter formatter = new BinaryFormatter();
+        BinaryFormatter formatter = new BinaryFormatter { Binder = new GameDataBinder() };
         try
         {
             using (MemoryStream stream = new MemoryStream(bytes))
@@ -54,6 +54,44 @@ public static class Helpers
         {
             Debug.LogWarning("Failed to deserialize a " + typeof(T).Name + ": " + e.Message);
             return default(T);
+        }
+    }
+
+    /// <summary>
+    /// Saves and game messages may come from another party, so BinaryFormatter may make only the
+    /// game's, the engine's and Steam's types, and the .NET values, arrays and collections that
+    /// they hold. Any other type stops the read with a SerializationException.
+    /// </summary>
+    public sealed class GameDataBinder : SerializationBinder
+    {
+        static readonly HashSet<Type> s_collections = new HashSet<Type>
+        {
+            typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>),
+            EqualityComparer<int>.Default.GetType().GetGenericTypeDefinition()
+        };
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName);
+            if (type == null || !IsGameData(type))
+            {
+                throw new SerializationException("Not a game data type: " + typeName);
+            }
+            return type;
+        }
+
+        static bool IsGameData(Type type)
+        {
+            if (type.IsArray)
+            {
+                return IsGameData(type.GetElementType());
+            }
+            if (type.IsGenericType)
+            {
+                return s_collections.Contains(type.GetGenericTypeDefinition()) && Array.TrueForAll(type.GetGenericArguments(), IsGameData);
+            }
+            return type.IsPrimitive || type == typeof(string) || type.Assembly == typeof(Helpers).Assembly
+                || type.Assembly == typeof(Vector3).Assembly || type.Assembly == typeof(Steamworks.CSteamID).Assembly;
         }
     }
 

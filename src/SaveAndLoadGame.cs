@@ -156,7 +156,7 @@ public static class SaveAndLoadGame
 
         if (dataFile != null)
         {
-            BinaryFormatter bfRawData = new BinaryFormatter();
+            BinaryFormatter bfRawData = new BinaryFormatter { Binder = new Helpers.GameDataBinder() };
             Directory.CreateDirectory(saveGameFileDir);
 
             SaveGameData save = (SaveGameData)bfRawData.Deserialize(dataFile);
