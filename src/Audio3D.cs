@@ -30,15 +30,11 @@ public class Audio3D : MonoBehaviour
     }
 
     /// <summary>
-    /// With PlayOnStart and no AudioSource assigned, PlaySound runs before the lookup below and
-    /// only logs; defaults are applied after that call.
+    /// Finds the AudioSource when none is assigned and applies the defaults before the start
+    /// sound plays.
     /// </summary>
     private void Start()
     {
-        if (this.PlayOnStart)
-        {
-            this.PlaySound();
-        }
         if (this.AudioSource == null)
         {
             this.AudioSource = base.GetComponent<AudioSource>();
@@ -49,6 +45,10 @@ public class Audio3D : MonoBehaviour
             this.AudioSource.maxDistance = SoundSystem.MaxDistance;
             this.AudioSource.spatialBlend = SoundSystem.SpatialBlend;
             this.AudioSource.dopplerLevel = SoundSystem.DopplarLevel;
+        }
+        if (this.PlayOnStart)
+        {
+            this.PlaySound();
         }
     }
 }
