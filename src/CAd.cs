@@ -315,7 +315,7 @@ public class CAd
         return Helpers.GetIssueImage(CMap.g_CMap.GetIssue(GetIssue()), GetStance(), ref strAdImage);
     }
 
-    public bool GetCandidateImage(string strCandidateImage)
+    public bool GetCandidateImage(ref string strCandidateImage)
     {
         CIssue issue = CMap.g_CMap.GetIssue(GetIssue());
         int eStanceOnIssue = GetStance();

@@ -91,11 +91,11 @@ namespace Assets.Code
 
             World.GetPlayerParty(pAd.GetWhoCreatedID());
 
-            // The ad writes its image name and copy/tag text back into these fields through ref
+            // The ad writes its image names and copy/tag text back into these fields through ref
             // parameters.
             pAd.GetAdImage(ref this.m_strDisplayImage);
             pAd.GetAdText(ref this.m_strCopyText, ref this.m_strTagText);
-            pAd.GetCandidateImage(m_strCandidateImage);
+            pAd.GetCandidateImage(ref this.m_strCandidateImage);
             SetStateID(pAd.GetCurrentState());
             SetPlayerID(pAd.GetWhoCreatedID());
             SetTargetID(pAd.GetWhoTargetedID());
