@@ -321,7 +321,7 @@ public static class BobbleheadHelper
 	}
 
 	/// <summary>
-	/// m_isTemplate, m_filePath and material textures are never copied.
+	/// m_isTemplate and m_filePath are never copied.
 	/// </summary>
 	public static BobbleheadConfig CopyConfig(BobbleheadConfig config)
 	{
@@ -381,6 +381,7 @@ public static class BobbleheadHelper
 		result.m_r = material.m_r;
 		result.m_g = material.m_g;
 		result.m_b = material.m_b;
+		result.m_texture = material.m_texture;
 		result.m_group = material.m_group;
 		return result;
 	}
