@@ -337,7 +337,7 @@ public class GAMEMSG_AVAILABLEGAMESBUFFER : GAMEMSG_GENERIC
 	public int dwNumAvailableGames;
 	public int dwSize;
 	
-	private byte pBuffer;
+	public byte[] pBuffer;
 }
 
 [System.Serializable]
